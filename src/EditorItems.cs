@@ -1,0 +1,353 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+public class EditorItems : MonoBehaviour {
+
+    [Header("Item")]
+    public GameObject ItemWinePrefab;    
+    public GameObject ItemKnifePrefab;
+    public GameObject ItemPepperPrefab;
+    public GameObject ItemGinsengPrefab;
+    public GameObject ItemDirtPrefab;
+
+    public float itemPositionYTop = 0.7f;
+    public float itemPositionYMiddle;
+    public float itemPositionYBottom = -1.6f;
+
+    public LayerMask WhatIsItem;
+
+    [Header("Other")]
+    public Slider cameraSlider;
+
+
+    public static EditorItems instance;
+
+    public string ITEM_LIST_KEYWORD = "ITEM_LIST";
+    public string ITEM_COLLECT_LIST_KEYWORD = "ITEM_COLLECT_LIST";    
+    public string VINE_ITEM_LIST_KEYWORD = "VINE_ITEM_LIST";
+
+    public string ItemTypeWine = "WINE";
+    string ItemTypeKnife = "KNIFE";
+    string ItemTypePepper = "PEPPER";
+    public string ItemTypeGinseng = "GINSENG";
+    public string ItemTypeDirt = "DIRT";    
+
+    List<string> ItemTypes = new List<string>();
+    Dictionary<string, GameObject> itemType2Gameobject = new Dictionary<string, GameObject>();
+    Dictionary<string, string> itemType2setting = new Dictionary<string, string>();
+    List<string> itemTypesCollectList = new List<string>();
+    Dictionary<string, string> posX2VineHiddenItem = new Dictionary<string, string>();
+    //for ItemCollectPanel
+    Dictionary<float, string> posX2ItemType = new Dictionary<float, string>();
+    
+    void Awake() {
+        ItemTypes.Add(ItemTypeWine);
+        ItemTypes.Add(ItemTypeKnife);
+        ItemTypes.Add(ItemTypePepper);
+        ItemTypes.Add(ItemTypeGinseng);
+        ItemTypes.Add(ItemTypeDirt);
+
+        itemType2Gameobject[ItemTypeWine] = ItemWinePrefab;
+        itemType2Gameobject[ItemTypeKnife] = ItemKnifePrefab;
+        itemType2Gameobject[ItemTypePepper] = ItemPepperPrefab;
+        itemType2Gameobject[ItemTypeGinseng] = ItemGinsengPrefab;
+        itemType2Gameobject[ItemTypeDirt] = ItemDirtPrefab;
+
+        if (instance == null)
+            instance = this;
+        else if (instance != this)
+            Destroy(gameObject);
+    }
+
+    public List<string> getItemTypes() {
+        return ItemTypes;
+    }
+
+    public List<string> getItemTypesCollectList() {
+        return itemTypesCollectList;
+    }
+
+    public string getItemsForCollectPanel() {        
+        if (posX2ItemType.Count <= 0) {
+            return string.Empty;
+        }
+        List<float> xs = new List<float>();
+        foreach(float x in posX2ItemType.Keys) {
+            xs.Add(x);
+        }
+        xs.Sort();
+        int count = 1;
+        string itemTypes = string.Empty;
+        foreach (float x in xs) {
+            string itemType = posX2ItemType[x];
+            if (count == 1) {
+                itemTypes = itemType;                
+            } else {
+                itemTypes = itemTypes + "|" + itemType;
+            }
+            count++;
+            if (count > 3) {
+                break;
+            }            
+        }        
+        return itemTypes;
+    }
+
+    public string getItemSetting(string itemType) {
+        if (!itemType2setting.ContainsKey(itemType)) {
+            return string.Empty;
+        }
+
+        return itemType2setting[itemType];
+    }
+
+    public string getVineHiddenItemSetting() {
+        if (posX2VineHiddenItem.Count > 0) {
+            string settingStr = string.Empty;
+            foreach(string posX in posX2VineHiddenItem.Keys) {
+                if (settingStr == string.Empty) {
+                    settingStr = posX + "," + posX2VineHiddenItem[posX];
+                } else {
+                    settingStr = settingStr + "|" + posX + "," + posX2VineHiddenItem[posX];
+                }
+            }
+            return settingStr;
+        }
+        return string.Empty;
+    }
+
+    public GameObject getItemPrefab(string itemType) {
+        if (!itemType2Gameobject.ContainsKey(itemType)) {
+            return null;
+        }
+
+        return itemType2Gameobject[itemType];
+    }
+
+    public string getVineItemType(float posX) {
+        string key = posX.ToString("f2");
+        if (!posX2VineHiddenItem.ContainsKey(key)) {
+            return string.Empty;
+        }
+        return posX2VineHiddenItem[key];
+    }
+
+    public void initItems() {
+        string itemTypesStr = PlayerPrefs.GetString(ITEM_LIST_KEYWORD, string.Empty);
+        if (itemTypesStr == string.Empty) {
+            return;
+        }
+
+        string vineItemSetting = PlayerPrefs.GetString(VINE_ITEM_LIST_KEYWORD, string.Empty);
+        if (vineItemSetting != string.Empty) {
+            string[] itemSettings = vineItemSetting.Split('|');
+            foreach (string s in itemSettings) {                
+                string[] s2 = s.Split(',');
+                float x = float.Parse(s2[0]);
+                string itemType = s2[1];
+                registerVineHiddenItemPosition(x, itemType);
+            }
+        }
+        
+        string[] itemTypes = itemTypesStr.Split('|');
+        foreach (string itemType in itemTypes) {
+            if (!ItemTypes.Contains(itemType)) {
+                continue;
+            }
+            string itemsSetting = PlayerPrefs.GetString(itemType, string.Empty);
+            if (itemsSetting == string.Empty) {
+                continue;
+            }
+            string[] itemsPositions = itemsSetting.Split('|');
+            foreach (string itemPosition in itemsPositions) {
+                string[] itemPostionStr = itemPosition.Split(',');
+                float posX = float.Parse(itemPostionStr[0]);
+                float posY = float.Parse(itemPostionStr[1]);
+                if (posX <= 0) {
+                    continue;
+                }
+                GameObject ItemPrefab = null;
+                ItemPrefab = (GameObject)Instantiate(itemType2Gameobject[itemType], new Vector2(posX, posY), Quaternion.identity);                
+                if (ItemPrefab && null != ItemPrefab.GetComponent<EditorPlaceItem>()) {                    
+                    ItemPrefab.GetComponent<EditorPlaceItem>().fix();
+                    ItemPrefab.GetComponent<EditorPlaceItem>().SetItemType(itemType);
+                }
+
+                registerItemPosition(itemType, posX, posY);
+            }
+        }
+    }
+
+    public void registerVineHiddenItemPosition(float posX, string itemType) {
+        if (!ItemTypes.Contains(itemType)) {
+            return;
+        }
+
+        if (!itemTypesCollectList.Contains(itemType)) {
+            if (itemTypesCollectList.Count >= 3) {
+                return;
+            }
+        }
+
+        posX2VineHiddenItem[posX.ToString("f2")] = itemType;
+        if (!itemTypesCollectList.Contains(itemType)) {
+            itemTypesCollectList.Add(itemType);
+        }
+
+        posX2ItemType[posX] = itemType;
+    }
+
+    public void unregisterVineHiddenItemPosition(float posX, string itemType) {
+        if (!ItemTypes.Contains(itemType)) {
+            return;
+        }
+        if (!itemTypesCollectList.Contains(itemType)) {
+            return;
+        }
+        string key = posX.ToString("f2");
+        if (!posX2VineHiddenItem.ContainsKey(key)) {
+            return;
+        }
+        posX2VineHiddenItem.Remove(key);
+        if (!itemType2setting.ContainsKey(itemType)) {
+            itemTypesCollectList.Remove(itemType);
+        }
+
+        if (posX2ItemType.ContainsKey(posX)) {
+            posX2ItemType.Remove(posX);
+        }
+    }
+
+    public void registerItemPosition(string itemType, float posX, float posY) {
+        if (!ItemTypes.Contains(itemType)) {
+            return;
+        }
+        if (!itemTypesCollectList.Contains(itemType)) {            
+            if (itemTypesCollectList.Count >= 3) {                
+                return;
+            }
+            itemTypesCollectList.Add(itemType);
+        }
+
+        if (!itemType2setting.ContainsKey(itemType)) {
+            itemType2setting[itemType] = posX.ToString("f2") + "," + posY.ToString("f2");
+        } else if(itemType2setting[itemType] == string.Empty) {
+            itemType2setting[itemType] = posX.ToString("f2") + "," + posY.ToString("f2");
+        } else {
+            itemType2setting[itemType] += "|" + posX.ToString("f2") + "," + posY.ToString("f2");
+        }
+
+        posX2ItemType[posX] = itemType;        
+    }
+
+    public void unregisterItemPosition(string itemType, float posX, float posY) {
+        if (!ItemTypes.Contains(itemType)) {
+            return;
+        }
+        if (!itemTypesCollectList.Contains(itemType)) {
+            return;
+        }
+        if (!itemType2setting.ContainsKey(itemType)) {
+            return;
+        }
+        string setting = string.Empty;
+        string[] itemsPostions = itemType2setting[itemType].Split('|');
+        foreach (string itemPosition in itemsPostions) {
+            string[] split = itemPosition.Split(',');
+            if (split[0] == posX.ToString("f2") && split[1] == posY.ToString("f2")) {
+                continue;
+            }
+            if (setting == string.Empty) {
+                setting = itemPosition;
+            } else {
+                setting = setting + "|" + itemPosition;
+            }
+        }
+
+        if (setting != string.Empty) {
+            itemType2setting[itemType] = setting;
+        } else {
+            bool remove = true;
+            itemType2setting.Remove(itemType);
+            foreach(string itemTypeInVine in posX2VineHiddenItem.Values) {
+                if (itemTypeInVine == itemType) {
+                    remove = false;
+                    break;
+                }
+            }
+
+            if (remove) {
+                itemTypesCollectList.Remove(itemType);
+            }
+        }
+
+        if (posX2ItemType.ContainsKey(posX)) {
+            posX2ItemType.Remove(posX);
+        }
+ 
+    }
+
+    public void setRunSceneParam() {
+        if (itemTypesCollectList.Count <= 0) {
+            return;
+        }
+       
+        foreach (string itemType in ItemTypes) {
+            if (!itemType2setting.ContainsKey(itemType)) {
+                continue;
+            }
+            if (string.Empty == itemType2setting[itemType]) {
+                continue;
+            }
+            PlayerPrefs.SetString(itemType, itemType2setting[itemType]);
+        }
+
+        if (posX2VineHiddenItem.Count > 0) {
+            string str = string.Empty;            
+            foreach (string posX in posX2VineHiddenItem.Keys)
+            {
+                if (str == string.Empty)
+                {
+                    str = posX + "," + posX2VineHiddenItem[posX];
+                } else
+                {
+                    str = str + "|" + posX + "," + posX2VineHiddenItem[posX];
+                }                
+            }           
+            PlayerPrefs.SetString(VINE_ITEM_LIST_KEYWORD, str);
+        }
+
+        string itemTypes = string.Empty;
+        foreach (string itemType in itemTypesCollectList) {
+            if (itemTypes == string.Empty) {
+                itemTypes += itemType;
+            } else {
+                itemTypes = itemTypes + "|" + itemType;
+            }        
+        }
+        PlayerPrefs.SetString(ITEM_LIST_KEYWORD, itemTypes);
+    }
+
+
+    public void AddItemVine()
+    {
+        Vector2 initPos = new Vector2(cameraSlider.value / 10f, 0);
+        GameObject itemGameObject = (GameObject) Instantiate(ItemWinePrefab, initPos, Quaternion.identity);        
+        itemGameObject.GetComponent<EditorPlaceItem>().SetItemType(ItemTypeWine);
+    }
+
+    public void AddItemKnife()
+    {
+        Vector2 initPos = new Vector2(cameraSlider.value / 10f, 0);
+        GameObject itemGameObject = (GameObject)Instantiate(ItemKnifePrefab, initPos, Quaternion.identity);
+        itemGameObject.GetComponent<EditorPlaceItem>().SetItemType(ItemTypeKnife);
+    }
+
+    public void AddItemPepper()
+    {
+        Vector2 initPos = new Vector2(cameraSlider.value / 10f, 0);
+        GameObject itemGameObject = (GameObject)Instantiate(ItemPepperPrefab, initPos, Quaternion.identity);
+        itemGameObject.GetComponent<EditorPlaceItem>().SetItemType(ItemTypePepper);
+    }
+}

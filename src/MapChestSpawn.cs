@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class MapChestSpawn : MonoBehaviour
+{
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.gameObject.layer == LayerMask.NameToLayer("Chest"))
+        {
+            if(collision.gameObject.CompareTag("Avatar"))
+            {
+                GameObject go = collision.gameObject;
+                string name = go.name;
+                Vector3 pos = go.transform.position;
+                MapKeeper.instance.SummonChest(pos);
+                Destroy(collision.gameObject);
+            }
+        }
+    }
+}

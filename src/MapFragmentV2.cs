@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MapFragmentV2 : MonoBehaviour
+{
+	public MapFragmentV2()
+	{
+	}
+
+	public int process
+	{
+		get
+		{
+			return this.m_Index;
+		}
+	}
+
+	public bool IsCollectAll()
+	{
+		return this.m_Index >= this.sprites.Count;
+	}
+
+	public void ResetCollect()
+	{
+		this.m_Index = 0;
+	}
+
+	public void AddCollection()
+	{
+		this.m_Index++;
+	}
+
+	public void Init()
+	{
+		bool flag = this.m_Index >= this.sprites.Count;
+		if (flag)
+		{
+			this.m_Index = 0;
+		}
+		this.fragmentSprite.sprite = this.sprites[this.m_Index];
+		this.m_IsTrigger = false;
+	}
+
+	private void OnTriggerEnter2D(Collider2D collision)
+	{
+		bool isTrigger = this.m_IsTrigger;
+		if (!isTrigger)
+		{
+			bool flag = collision.gameObject.layer == LayerMask.NameToLayer("Character");
+			if (flag)
+			{
+				this.m_IsTrigger = true;
+				this.AddCollection();
+				MapKeeper.instance.FetchOneFragment(base.transform.position);
+				base.transform.position = new Vector3(-10f, base.transform.position.y, 0f);
+			}
+		}
+	}
+
+	public List<Sprite> sprites;
+
+	public SpriteRenderer fragmentSprite;
+
+	private int m_Index;
+
+	private bool m_IsTrigger;
+}

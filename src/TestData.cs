@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class TestData : MonoBehaviour
+{
+    public TestData() { }
+
+    void Start()
+    {
+        PlayerInfo playerInfo = new PlayerInfo();
+        playerInfo.coin = 1;
+    }
+
+    void Update()
+    {
+
+    }
+
+    public void LoadData()
+    {
+        PlayerInfo playerInfo = (PlayerInfo)RecordManager.instance.Load(SaveType.playerInfo);
+        Debug.Log(playerInfo.coin);
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class XiaojiScript : MonoBehaviour {
+    public Transform groundCheck;
+    private bool isGrounded;
+    private Rigidbody2D rb2d;
+    public float jumpForce = 300;
+
+    // Use this for initialization
+    void Start() {
+        rb2d = GetComponent<Rigidbody2D>();
+    }
+
+    void FixedUpdate() {
+        // 每帧都使用Linecast方法检测游戏对象是否已经落到地面上
+        isGrounded = Physics2D.Linecast(transform.position, groundCheck.transform.position, 1 << LayerMask.NameToLayer("Character"));
+        if (isGrounded && Input.GetKeyDown(KeyCode.K)) {
+            rb2d.AddForce(new Vector2(0f, jumpForce));
+        }
+    }
+
+}
