@@ -1,11 +1,11 @@
-public class CoinIncrease : Consumable 
+public class CoinIncrease : Biscuit 
 {
-  public override ConsumableType GetConsumableType()
+  public override BiscuitType GetBiscuitType()
   {
-    return ConsumableType.COIN_INCREASE;
+    return BiscuitType.COIN;
   }
 
-  public override string GetConsumableName()
+  public override string GetBiscuitName()
   {
     return "金币饼干";
   }
@@ -18,5 +18,15 @@ public class CoinIncrease : Consumable
   public override int GetMoneyCost()
   {
     return 0;
+  }
+
+  public override string GetDescription()
+  {
+    return "下一局获得的妖币增加";
+  }
+
+  public override string GetSpriteName()
+  {
+    return "tb_binggan_jinbi.png";
   }
 }

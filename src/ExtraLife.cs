@@ -1,11 +1,11 @@
-public class ExtraLife : Consumable 
+public class ExtraLife : Biscuit 
 {
-  public override ConsumableType GetConsumableType()
+  public override BiscuitType GetBiscuitType()
   {
-    return ConsumableType.EXTRA_LIFE;
+    return BiscuitType.LIFE;
   }
 
-  public override string GetConsumableName()
+  public override string GetBiscuitName()
   {
     return "生命饼干";
   }
@@ -18,5 +18,15 @@ public class ExtraLife : Consumable
   public override int GetMoneyCost()
   {
     return 0;
+  }
+
+  public override string GetDescription()
+  {
+    return "下一局开始时生命+1";
+  }
+
+  public override string GetSpriteName()
+  {
+    return "tb_binggan_shengming.png";
   }
 }

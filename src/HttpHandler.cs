@@ -152,7 +152,23 @@ public class HttpHandler
 
     IEnumerator Send2Server(string url)
     {
-        yield break;
+        m_HttpRequest = UnityWebRequest.Get(url);
+        yield return m_HttpRequest.SendWebRequest();
+
+        if (m_HttpRequest.error != null)
+        {
+            m_IsError = true;
+            m_ErrorMessage = m_HttpRequest.error;
+            Debug.LogError(m_RequestType + " " + m_ErrorMessage);
+            yield break;
+        }
+
+        m_Response = m_HttpRequest.downloadHandler.text;
+        DecodeResponse();
+        if (m_IsError)
+            yield break;
+
+        CallBack();
     }
 
     void DecodeResponse()

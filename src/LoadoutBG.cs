@@ -47,7 +47,7 @@ public class LoadoutBG : MonoBehaviour
     //--------------------------------------------------------------------------------------------------------------------------
     public void OpenSetting()
     {
-
+        m_loadoutState.loadoutView.OpenSetting();
     }
 
     public void OpenTitleView()

@@ -16,12 +16,38 @@ public class LoadoutView : MonoBehaviour
     [Header("UI")]
     public Text VersionText; // 版本号，用于预览等检查施工问题
     public Button NoAdButton;
+    public Text coinText;
+    public Text moneyText;
+    public Text levelText;
+    public Text highestScoreText;
+    public Text scoreAddtionText;
     [Header("UI SETTING")]
     public string SettingViewPath = "Prefabs/UI/Loadout/SettingsView";
     GameObject m_settingView;
     [Header("UI MUSIC STAGE")]
     public string MusicStageViewPath = "Prefabs/UI/Loadout/MusicStage/MusicStageView";
     GameObject m_musicStageView;
+    [Header("UI VIEWS")]
+    public string ScoreAddViewPath = "Prefabs/UI/Loadout/ScoreAddView";
+    public string BagViewPath = "Prefabs/UI/Loadout/Bag/BagView";
+    public string BagBiscuitViewPath = "Prefabs/UI/Loadout/Bag/BagBiscuitView";
+    public string BagEquipmentViewPath = "Prefabs/UI/Loadout/Bag/BagEquipmentView";
+    public string BagTreasureViewPath = "Prefabs/UI/Loadout/Bag/BagTreasureView";
+    public string BagRunnerViewPath = "Prefabs/UI/Loadout/Bag/BagRunnerView";
+    public string ShopChestViewPath = "Prefabs/UI/Loadout/ShopChestView";
+    public string GoalViewPath = "Prefabs/UI/Loadout/Goal/GoalView";
+    public string GoalDailyViewPath = "Prefabs/UI/Loadout/Goal/GoalDailyView";
+    public string GradeViewPath = "Prefabs/UI/Loadout/GradeView";
+    GameObject m_scoreAddView;
+    GameObject m_bagView;
+    GameObject m_bagBiscuitView;
+    GameObject m_bagEquipmentView;
+    GameObject m_bagTreasureView;
+    GameObject m_bagRunnerView;
+    GameObject m_shopChestView;
+    GameObject m_goalView;
+    GameObject m_goalDailyView;
+    GameObject m_gradeView;
     [Header("Sound")]
     public AudioClip loadoutThemeMusic;
 
@@ -115,6 +141,8 @@ public class LoadoutView : MonoBehaviour
         RefreshMoneyDisplay();
         RefreshLevelDisplay();
         RefreshHighestScoreDisplay();
+        RefreshScoreAddtionDisplay();
+        VersionText.text = Config.version;
 
         MusicPlayer.instance.SetClip(loadoutThemeMusic);
 
@@ -126,6 +154,9 @@ public class LoadoutView : MonoBehaviour
         {
             NoAdButton.gameObject.SetActive(false);
         }
+
+        CheckTutorial();
+        Tutorial4Achievement();
     }
 
     //--------------------------------------------------------------------------------------------------------------------------
@@ -162,22 +193,27 @@ public class LoadoutView : MonoBehaviour
     //--------------------------------------------------------------------------------------------------------------------------
     private void RefreshCoinNumberDisplay()
     {
+        coinText.text = PlayerData.instance.coins.ToString();
     }
 
     private void RefreshMoneyDisplay()
     {
+        moneyText.text = PlayerData.instance.money.ToString();
     }
 
     private void RefreshLevelDisplay()
     {
+        levelText.text = PlayerData.instance.level.ToString();
     }
 
     private void RefreshHighestScoreDisplay()
     {
+        highestScoreText.text = PlayerData.instance.highestScore.ToString();
     }
 
     private void RefreshScoreAddtionDisplay()
     {
+        scoreAddtionText.text = "+" + PlayerData.instance.scoreAddition100 + "%";
     }
 
     public void CloseInteractiveCurrencyButton()
@@ -204,28 +240,43 @@ public class LoadoutView : MonoBehaviour
         v.Open(this);
     }
 
+    // 实例化界面并放进secondView
+    private T OpenView<T>(string path, ref GameObject view) where T : Component
+    {
+        Common.InstantiateFromResource(path, ref view);
+        T v = view.GetComponent<T>();
+        v.transform.SetParent(secondView, false);
+        return v;
+    }
+
     public void OpenScoreAddtion()
     {
+        OpenView<ScoreAddView>(ScoreAddViewPath, ref m_scoreAddView).Open(this);
     }
 
     public void OpenBag()
     {
+        OpenView<BagView>(BagViewPath, ref m_bagView).Open(this);
     }
 
     public void OpenBiscuitBagView()
     {
+        OpenView<BagBiscuitView>(BagBiscuitViewPath, ref m_bagBiscuitView).Open();
     }
 
     public void OpenEquipmentBagView(bool turnBG = false)
     {
+        OpenView<BagEquipmentView>(BagEquipmentViewPath, ref m_bagEquipmentView).Open(turnBG);
     }
 
     public void OpenTreasureBagView(bool turnBG = false)
     {
+        OpenView<BagTreasureView>(BagTreasureViewPath, ref m_bagTreasureView).Open(turnBG);
     }
 
     public void OpenRunnerBagView(bool turnBG = false)
     {
+        OpenView<BagRunnerView>(BagRunnerViewPath, ref m_bagRunnerView).Open(turnBG);
     }
 
     public void OpenShopView()
@@ -250,14 +301,17 @@ public class LoadoutView : MonoBehaviour
 
     public void OpenChestShopView()
     {
+        OpenView<ShopChestView>(ShopChestViewPath, ref m_shopChestView).Open();
     }
 
     public void OpenDailyGoalView()
     {
+        OpenView<GoalDailyView>(GoalDailyViewPath, ref m_goalDailyView).Open();
     }
 
     public void OpenGoalView()
     {
+        OpenView<GoalView>(GoalViewPath, ref m_goalView).Open(this);
     }
 
     public void OpenTitleView()
@@ -266,6 +320,7 @@ public class LoadoutView : MonoBehaviour
 
     public void OpenGradeView()
     {
+        OpenView<GradeView>(GradeViewPath, ref m_gradeView).Open();
     }
 
     public void OpenAchieveView()

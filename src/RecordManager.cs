@@ -24,9 +24,11 @@ public class RecordManager : MonoBehaviour
 
         this.SaveType2Filename = new Dictionary<SaveType, string>();
         this.SaveType2Filename[SaveType.playerInfo] = "/PlayerInfo.dat";
+        this.SaveType2Filename[SaveType.playerData] = "/PlayerData.dat";
 
         this.SaveType2Type = new Dictionary<SaveType, Type>();
         this.SaveType2Type[SaveType.playerInfo] = typeof(PlayerInfo);
+        this.SaveType2Type[SaveType.playerData] = typeof(PlayerData);
     }
 
     public void Save(SaveType saveType, System.Object data)

@@ -1,11 +1,11 @@
-public class ScoreIncrease : Consumable 
+public class ScoreIncrease : Biscuit 
 {
-  public override ConsumableType GetConsumableType()
+  public override BiscuitType GetBiscuitType()
   {
-    return ConsumableType.SCORE_INCREASE;
+    return BiscuitType.SCORE;
   }
 
-  public override string GetConsumableName()
+  public override string GetBiscuitName()
   {
     return "得分饼干";
   }
@@ -18,5 +18,15 @@ public class ScoreIncrease : Consumable
   public override int GetMoneyCost()
   {
     return 0;
+  }
+
+  public override string GetDescription()
+  {
+    return "下一局的得分增加";
+  }
+
+  public override string GetSpriteName()
+  {
+    return "tb_binggan_defen.png";
   }
 }

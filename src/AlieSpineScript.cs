@@ -2,7 +2,7 @@ using UnityEngine;
 using Spine.Unity;
 using Spine;
 
-public class AlieSpineController : MonoBehaviour {
+public class AlieSpineScript : MonoBehaviour {
 
 	[SpineAnimation]
 	public string run;
@@ -27,6 +27,7 @@ public class AlieSpineController : MonoBehaviour {
 
 	Spine.AnimationState AlieSpineAnimState;
 	AlieState previousState;
+	public bool freeze;	// 冻结时不跟随 Runner 的状态
 
 	// Use this for initialization
 	void Start () {
@@ -36,15 +37,25 @@ public class AlieSpineController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		AlieState newState = AlieController.instance.state;
+		AlieState newState = Runner.instance.GetAlieState();
 
-		if (newState == previousState) {
+		if (freeze || newState == previousState) {
 			return;
 		}
 
 		PlaySpineAnimation (newState);
 
 		previousState = newState;
+	}
+
+	public void UnfreezeSpineState () {
+		freeze = false;
+	}
+
+	public void PlaySpineAnimation (AlieState previous, AlieState next) {
+		previousState = previous;
+		PlaySpineAnimation (next);
+		previousState = next;
 	}
 
 	void PlaySpineAnimation(AlieState newState){

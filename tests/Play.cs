@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>测试的起点：本机上的服务器替身、一个新的存档目录，场景由 example 组出</summary>
+public abstract class Play : IDisposable
+{
+    static GameServer s_server;
+    protected readonly string save = Path.Combine(Path.GetTempPath(), "alie-test-" + Guid.NewGuid().ToString("N"));
+
+    protected Play()
+    {
+        if (s_server == null)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            s_server = new GameServer(port);
+            s_server.Start();
+            Scenes.Register();
+            Config.URL = "http://127.0.0.1:" + port;
+        }
+        Directory.CreateDirectory(save);
+        Application.persistentDataPath = save;
+        UnityEngine.Random.InitState(7);
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        Directory.Delete(save, true);
+    }
+
+    /// <summary>从某个场景开始（先前的一切清掉，存档留着）</summary>
+    protected void Start(string scene = "Loadout")
+    {
+        Host.Reset();
+        SceneManager.LoadScene(scene);
+        Host.Step(2);
+    }
+
+    /// <summary>逐帧推进直到条件成立（等网络时让出一点时间）</summary>
+    protected void Until(Func<bool> done, int frames = 3000)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            Host.Step();
+            if (i % 10 == 0) Thread.Sleep(1);
+        }
+        Assert.True(done(), "condition not reached");
+    }
+
+    protected void Click(string target, params string[] args)
+    {
+        ConsolePlayer.Click(target, args);
+        Host.Step();
+    }
+
+    protected void Press(string button) { ConsolePlayer.Execute(new[] { "button", button }, TextWriter.Null); }
+
+    protected static string Screen() { return ConsolePlayer.Show(); }
+
+    protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault(); }
+
+    protected static PlayerData Data { get { return PlayerData.instance; } }
+
+    protected static void NoErrors() { Assert.Empty(Host.Exceptions); }
+}
