@@ -46,6 +46,8 @@ public abstract class Play : IDisposable
         Host.Reset();
         SceneManager.LoadScene(scene);
         Host.Step(2);
+        if (PlayerData.instance != null)
+            Until(() => Data.token != "" && !Host.waitingForNetwork);
     }
 
     /// <summary>逐帧推进直到条件成立（等网络时让出一点时间）</summary>
@@ -54,7 +56,7 @@ public abstract class Play : IDisposable
         for (int i = 0; i < frames && !done(); i++)
         {
             Host.Step();
-            if (i % 10 == 0) Thread.Sleep(1);
+            if (Host.waitingForNetwork) Thread.Sleep(2);
         }
         Assert.True(done(), "condition not reached");
     }

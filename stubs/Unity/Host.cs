@@ -66,6 +66,9 @@ namespace UnityEngine
         }
         public static void Step(int frames) { for (int i = 0; i < frames; i++) Step(); }
 
+        /// <summary>有协程在等网络请求</summary>
+        public static bool waitingForNetwork { get { return s_coroutines.Any(c => !c.m_done && c.m_waiting is AsyncOperation); } }
+
         static void EndOfFrame()
         {
             while (s_destroyQueue.Count > 0)

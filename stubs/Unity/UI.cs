@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
         public Material material;
@@ -28,7 +28,7 @@ namespace UnityEngine.UI
         public void SetNativeSize() { }
     }
 
-    public class Selectable : Behaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
         public Image image { get { return GetComponent<Image>(); } }
@@ -46,7 +46,7 @@ namespace UnityEngine.UI
         public float value, maxValue = 1;
     }
 
-    public class VerticalLayoutGroup : Behaviour { public float spacing; }
+    public class VerticalLayoutGroup : MonoBehaviour { public float spacing; }
 }
 
 namespace UnityEngine.SceneManagement

@@ -1,0 +1,182 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LoadoutTests : Play
+{
+    [Fact]
+    public void StartsOnTheLoadoutWithThePlayersFigures()
+    {
+        Start();
+        Data.coins = 1234;
+        Data.highestScore = 777;
+        Host.Step(5);
+        string screen = Screen();
+        Assert.Contains("VersionText: " + Config.version, screen);
+        Assert.Contains("coinText: 1234", screen);
+        Assert.Contains("highestScoreText: 777", screen);
+        Assert.Contains("scoreAddtionText: +30%", screen);
+        Assert.Contains("LoadoutBG/levelText: 1", screen);
+        Assert.True(Find<MusicPlayer>().GetComponent<AudioSource>().isPlaying);
+        NoErrors();
+    }
+
+    [Fact]
+    public void NoAdButtonStaysHiddenAfterARestart()
+    {
+        Start();
+        Click("LoadoutView.HideNoAdButton");
+        Start();
+        Assert.DoesNotContain("NoAdButton", Screen());
+    }
+
+    [Fact]
+    public void StartGameLoadsTheRun()
+    {
+        Start();
+        Click("LoadoutView.StartGame");
+        Assert.Equal("RUNNER", SceneManager.GetActiveScene().name);
+        Assert.NotNull(Find<MapKeeper>());
+    }
+
+    [Fact]
+    public void GuidesShowOnceAndAreCompleted()
+    {
+        Start();
+        Assert.True(Data.IsGuideComplete(Config.GuideType.NEW_GAME));
+        Data.equipment.Add(50011);
+        Data.Save();
+        Start();
+        Assert.Contains("GuideText", Screen());
+        Assert.True(Data.IsGuideComplete(Config.GuideType.NEW_EQUIPMENT));
+
+        Assert.False(Achievement.CanIClaim());
+        Data.AddAchieveProgress(500, 10);
+        Assert.True(Achievement.CanIClaim());
+        Click("LoadoutBG.OpenSetting");
+        Click("SettingView.Close");
+        Start();
+        Assert.False(Data.IsGuideComplete(Config.GuideType.ACHIEVEMENT));
+        Click("LoadoutView.CloseOpeningScene");
+        Start();
+        Assert.True(Data.IsGuideComplete(Config.GuideType.ACHIEVEMENT));
+    }
+
+    [Fact]
+    public void SettingsSwitchSoundAndLanguage()
+    {
+        Start();
+        Click("LoadoutBG.OpenSetting");
+        Assert.Contains("ChineseButton] not interactable", Screen());
+        SettingView view = Find<SettingView>();
+        Click("SettingView.TurnTheMusic");
+        float volume;
+        view.mixer.GetFloat("MusicVolume", out volume);
+        Assert.Equal(-80f, volume);
+        Assert.Same(view.turnOffSprite, view.musicSettingImage.sprite);
+        Click("SettingView.TurnTheMusic");
+        view.mixer.GetFloat("MusicVolume", out volume);
+        Assert.Equal(MusicPlayer.instance.musicMaxVolume, volume);
+
+        Click("SettingView.SetLanguageEnglish");
+        Host.Step();
+        Assert.Equal(LocalizationManager.LANG.ENGLISH, Data.language);
+        Assert.Null(Find<SettingView>());
+        Click("LoadoutView.OpenChestShopView");
+        Until(() => Screen().Contains("bronzePriceText: Free"));
+
+        Data.language = LocalizationManager.LANG.CHINESE_TRADITIONAL;
+        LocalizationManager.instance.LoadLocalizedText();
+        Click("LoadoutView.OpenChestShopView");
+        Until(() => Screen().Contains("bronzePriceText: 免費"));
+        Assert.Equal(Config.fontMSYHBD, Find<ShopChestView>().bronzePriceText.font.name);
+    }
+
+    [Fact]
+    public void MusicStagesListAndChallenge()
+    {
+        Start();
+        Data.musicStagePlayTimes[3] = 2;
+        Data.musicStageProcess[3] = 40;
+        Click("LoadoutView.OpenMusicStageView");
+        MusicStageCell[] cells = Object.FindObjectsOfType<MusicStageCell>();
+        Assert.Equal(10, cells.Length);
+        MusicStageCell third = cells.Single(c => c.stageNameText.text.StartsWith("03."));
+        Assert.Equal("2", third.challengeTimesText.text);
+        Assert.Equal("40%", third.processText.text);
+        Assert.Equal(40, third.processSlider.value);
+
+        third.Challenge();
+        Assert.Equal(3, PlayerPrefs.GetInt("MusicStage"));
+        Assert.False(MusicPlayer.instance.GetComponent<AudioSource>().isPlaying);
+        Host.Step();
+        Assert.Equal("RUNNER2", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void GradeViewBribesFinishMissions()
+    {
+        Start();
+        Click("LoadoutView.OpenGradeView");
+        string screen = Screen();
+        Assert.Contains("currentLevelText: 1", screen);
+        Assert.Contains("currentScoreAddtion: +30%", screen);
+        Assert.Contains("nextScoreAddtion: +50%", screen);
+        Assert.Equal(Data.missions.Count, Object.FindObjectsOfType<MissionCell>().Length);
+        Assert.Contains("missionDesc: 上方角色跳跃", screen);
+        Assert.Contains("buttonCoinFinished] not interactable", screen);
+
+        Mission first = Data.missions[0];
+        Click("MissionCell.FinishMissionWithCoin");
+        Assert.Same(first, Data.missions[0]);
+
+        Data.coins = 1500;
+        Click("GradeView.Open");
+        MissionCell cell = Object.FindObjectsOfType<MissionCell>().First(c => c.missionDesc.text.StartsWith("上方"));
+        cell.FinishMissionWithCoin();
+        Assert.Equal(500, Data.coins);
+        Assert.Equal(1, Data.money);
+        Assert.Equal(2, Data.bribeMissionCoinTimes);
+        Assert.NotSame(first, Data.missions[0]);
+        Assert.Equal(MissionType.JUMP_XIAOJI, Data.missions[0].GetMissionType());
+        Host.Step();
+        Assert.Contains("buttonCoinFinishedText: 2000", Screen());
+    }
+
+    [Fact]
+    public void ScoreAdditionViewShowsItsParts()
+    {
+        Start();
+        Data.equipment.Add(50031);
+        Data.treasures.Add(10028);
+        Click("LoadoutView.OpenScoreAddtion");
+        string screen = Screen();
+        Assert.Contains("totalScoreAddtionText: 60%", screen);
+        Assert.Contains("equipAddtionText: 10%", screen);
+        Assert.Contains("treasureAddtionText: 20%", screen);
+        Assert.Contains("equipProcessText: 1/7", screen);
+        Click("ScoreAddView.OpenTreasureBagView");
+        Assert.NotNull(Find<BagTreasureView>());
+    }
+
+    [Fact]
+    public void DailyGoalsTickDaysAndPay()
+    {
+        Start();
+        Data.hostageDays = 3;
+        Click("LoadoutView.OpenGoalView");
+        Click("GoalView.OpenDailyGoalView");
+        GoalDailyView view = Find<GoalDailyView>();
+        Assert.Equal(new[] { true, true, true, false, false }, view.ticks.Select(t => t.activeSelf));
+        Click("GoalDailyView.Prize");
+        Assert.Equal(2000, Data.coins);
+
+        Data.hostageDays = 5;
+        Click("GoalDailyView.Prize");
+        Host.Step(20);
+        Assert.NotNull(Find<ShopChestView>());
+        Assert.Contains("openningChestButton] interactable", Screen());
+    }
+}
