@@ -171,7 +171,7 @@ public static class Scenes
         xiaoji.AddComponent<Rigidbody2D>();
         Box<BoxCollider2D>(xiaoji, 0.6f, 0.6f, false);
         xiaoji.AddComponent<XiaojiScript>().groundCheck = Obj("GroundCheck", xiaoji, 0, -0.4f).transform;
-        GameObject wine = Obj("TestWine", null, 0, -0.4f);
+        GameObject wine = Obj("TestWine", null, 0, -1f);
         Box<BoxCollider2D>(wine, 0.5f, 0.5f, true);
         CollectItemTrigger trigger = wine.AddComponent<CollectItemTrigger>();
         trigger.ItemType = "WINE";

@@ -1,0 +1,127 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EditorTests : Play
+{
+    void Mouse(float x, float y, int button = -1)
+    {
+        Input.mousePosition = new Vector3(x, y, 0);
+        if (button >= 0) Input.PressMouse(button);
+        Host.Step();
+    }
+
+    static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
+
+    [Fact]
+    public void ObstaclesFollowTheMouseAndRegisterWhereTheyAreFixed()
+    {
+        Start("Editor");
+        Mouse(3, 0);
+        Click("EditorController.AddObstacleFlames", "3");
+        Mouse(4, 0);
+        EditorPlaceObject flames = All<EditorPlaceObject>().Single();
+        Assert.Equal(new Vector3(4, -1.5f, 0), flames.transform.position);
+        Mouse(4, 0, 0);
+        Assert.Equal("4.00|5.50|7.00", EditorController.instance.getObstacleSetting("FLAMES"));
+
+        Click("EditorController.AddObstacleWater", "2");
+        Mouse(5, 0);
+        EditorPlaceObject water = All<EditorPlaceObject>().Last();
+        Assert.Equal(0.5f, water.GetComponent<SpriteRenderer>().material.color.r);
+        Mouse(5, 0, 0);
+        Assert.Equal("", EditorController.instance.getObstacleSetting("WATER"));
+        Mouse(20, 0);
+        Assert.Equal(1f, water.GetComponent<SpriteRenderer>().material.color.r);
+        Mouse(20, 0, 1);
+        Host.Step();
+        Assert.Single(All<EditorPlaceObject>());
+
+        Click("EditorController.AddObstacleVine", "PEPPER");
+        Mouse(30, 0, 0);
+        Assert.Equal("30.00", EditorController.instance.getObstacleSetting("VINE"));
+        Assert.Equal("PEPPER", EditorItems.instance.getVineItemType(30));
+        Assert.Equal(3, EditorController.instance.getBGForeCount());
+    }
+
+    [Fact]
+    public void ItemsSnapToARowAndAtMostThreeTypesAreCollected()
+    {
+        Start("Editor");
+        Click("EditorItems.AddItemKnife");
+        Mouse(2, 2, 0);
+        Click("EditorItems.AddItemVine");
+        Mouse(4, -1.5f, 0);
+        Click("EditorItems.AddItemPepper");
+        Mouse(6, -0.5f, 0);
+        Assert.Equal("2.00,0.70", EditorItems.instance.getItemSetting("KNIFE"));
+        Assert.Equal("4.00,-1.60", EditorItems.instance.getItemSetting("WINE"));
+        Assert.Equal("6.00,0.00", EditorItems.instance.getItemSetting("PEPPER"));
+        EditorItems.instance.registerItemPosition("GINSENG", 8, 0);
+        Assert.Equal(3, EditorItems.instance.getItemTypesCollectList().Count);
+        Assert.Equal("KNIFE|WINE|PEPPER", EditorItems.instance.getItemsForCollectPanel());
+
+        EditorItems.instance.unregisterItemPosition("WINE", 4, -1.6f);
+        Assert.Equal("", EditorItems.instance.getItemSetting("WINE"));
+        Assert.Equal(2, EditorItems.instance.getItemTypesCollectList().Count);
+    }
+
+    [Fact]
+    public void EventsRegisterOrDropWithTheirLabel()
+    {
+        Start("Editor");
+        Click("EditorEvents.addEventStorm");
+        Mouse(10, 0, 0);
+        Click("EditorEvents.addEventEclipse");
+        Mouse(12, 0, 1);
+        Host.Step();
+        Assert.Equal("10.00", EditorEvents.instance.getEventSetting()["EVENT_STORM"]);
+        Assert.False(EditorEvents.instance.getEventSetting().ContainsKey("EVENT_ECLIPSE"));
+        Assert.Contains("开始刮风", Screen());
+        Assert.DoesNotContain("开始日食", Screen());
+        EditorEvents.instance.unregisterEvent("EVENT_STORM", 10);
+        Assert.Empty(EditorEvents.instance.getEventSetting());
+    }
+
+    [Fact]
+    public void SavedStagesComeBackAndGenerateTheirSettings()
+    {
+        Start("Editor");
+        Click("EditorController.AddObstacleFlames", "2");
+        Mouse(4, 0, 0);
+        Click("EditorController.AddObstacleVine", "KNIFE");
+        Mouse(9, 0, 0);
+        Click("EditorItems.AddItemPepper");
+        Mouse(6, 2, 0);
+        Click("EditorEvents.addEventEclipse");
+        Mouse(15, 0, 0);
+        Click("EditorController.SaveStage");
+
+        Start("Editor");
+        Assert.Equal(3, All<EditorPlaceObject>().Length);
+        Assert.Single(All<EditorPlaceItem>());
+        Assert.Single(All<EditorPlaceEvent>());
+        Click("GenerateStage.gennerateStage01");
+        Assert.Equal(new[] { "BGForeCount:1", "FLAMES:4.00|5.50", "VINE:9.00", "PEPPER:6.00,0.70", "ITEM_LIST:KNIFE|PEPPER",
+            "ITEM_COLLECT_LIST:PEPPER|KNIFE", "VINE_ITEM_LIST:9.00,KNIFE", "EVENT_ECLIPSE:15.00" },
+            Find<GenerateStage>().stage01.settings);
+    }
+
+    [Fact]
+    public void TestPiecesDoTheirPart()
+    {
+        Start("Editor");
+        Assert.Equal(2, Find<ScrollViewContentController>().transform.childCount);
+        Transform front = Find<ComeToFront>().transform;
+        Assert.Same(front, front.parent.GetChild(front.parent.childCount - 1));
+        ShowOrHidePanel panel = Find<ShowOrHidePanel>();
+        Press("ShowPanelButton");
+        Assert.True(panel.myPanel.activeSelf);
+
+        Host.Step(5);
+        Input.PressKey(KeyCode.K);
+        Host.Step();
+        Until(() => ItemController.instance.collectedItems.Count > 0, 120);
+        Assert.Equal("WINE,0.00", ItemController.instance.collectedItems[0]);
+    }
+}
