@@ -65,6 +65,7 @@ public static class Scenes
         LoadoutView view = Obj("LoadoutView", canvas).AddComponent<LoadoutView>();
         LoadoutBG bg = Obj("LoadoutBG", canvas).AddComponent<LoadoutBG>();
         bg.titleData = Resources.Load<TitleData>("Data/TitleData");
+        Obj("Prologue", canvas).AddComponent<Prologue>();
         LoadoutState state = Obj("LoadoutState").AddComponent<LoadoutState>();
         state.loadoutView = view;
         state.loadoutBG = bg;

@@ -77,7 +77,6 @@ public class MapKeeper : MonoBehaviour
         if (BackgroundManager.instance != null)
         {
             BackgroundManager.instance.Begin();
-            BackgroundManager.instance.ShiftBackground(BackgroundManager.BGType.FOREST);
         }
 
         RebuildMap(false);
@@ -155,6 +154,11 @@ public class MapKeeper : MonoBehaviour
 
     void SpawnSegment()
     {
+        // 每4段换一次背景：森林、沙漠、熔岩
+        if (m_segmentIndex % 4 == 0 && BackgroundManager.instance != null)
+        {
+            BackgroundManager.instance.ShiftBackground((BackgroundManager.BGType)(m_segmentIndex / 4 % 3 + 1));
+        }
         GameObject segment = Instantiate(Resources.Load(segmentPaths[m_segmentIndex % segmentPaths.Count]) as GameObject);
         segment.transform.SetParent(mapRoot, false);
         segment.transform.localPosition = new Vector3(m_nextSegmentX, 0, 0);
@@ -326,6 +330,10 @@ public class MapKeeper : MonoBehaviour
             new HttpHandler(HttpHandler.RequestType.FREE_HOSTAGE).Send(new List<string> { m_hostageCount.ToString() });
         }
 
+        if (BackgroundManager.instance != null)
+        {
+            BackgroundManager.instance.End();
+        }
         if (m_chestCount > 0)
         {
             ShopChestView chestView = Instantiate(Resources.Load(chestViewPath) as GameObject).GetComponent<ShopChestView>();

@@ -92,6 +92,8 @@ public class LoadoutTests : Play
         Click("LoadoutView.OpenChestShopView");
         Until(() => Screen().Contains("bronzePriceText: 免費"));
         Assert.Equal(Config.fontMSYHBD, Find<ShopChestView>().bronzePriceText.font.name);
+        Click("Prologue.Show");
+        Assert.Contains("大灰狼阿烈", Find<Prologue>().prologue.text);
     }
 
     [Fact]

@@ -59,6 +59,9 @@ public class PlayerDataTests : Play
         Assert.Equal(9, Data.titleGroupid2Distribution.Count);
         Assert.EndsWith("%", Data.titleGroupid2Distribution[1]);
         Assert.Contains("\"token\":\"" + Data.token, File.ReadAllText(Path.Combine(save, "PlayerData.dat")));
+        Host.Step(60 * Config.checkLoginRange - 200);
+        Assert.False(Host.waitingForNetwork);
+        Until(() => Host.waitingForNetwork, 400);
     }
 
     [Fact]

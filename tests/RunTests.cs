@@ -120,6 +120,36 @@ public class RunTests : Play
     }
 
     [Fact]
+    public void TreasuresFlyShieldAndDrawCoins()
+    {
+        Start();
+        Data.AddTreasure(10004);
+        Data.AddTreasure(10036);
+        Data.UseTreasure(10004);
+        Data.Save();
+        Config.instance.treasureCoolDown = 0;
+        Run();
+        Host.Step();
+        MapKeeper.instance.UseTreasure();
+        Assert.True(runner.IsInvincible && runner.xiaojiSpine.freeze);
+        Host.Step();
+        Assert.Equal(13, MapKeeper.instance.speed);
+        Host.Step(60 * 10 + 5);
+        Assert.False(runner.xiaojiSpine.freeze);
+
+        Data.UseTreasure(10036);
+        Data.Save();
+        Start("RUNNER");
+        Host.Step(2);
+        Until(() => Object.FindObjectsOfType<CollectCoinV2>().Length > 0);
+        CollectCoinV2 coin = Object.FindObjectsOfType<CollectCoinV2>()[0];
+        MapKeeper.instance.UseTreasure();
+        Assert.True(runner.IsShieldUp);
+        Assert.Equal("Magnet", runner.magnetAnimator.lastTrigger);
+        Until(() => !coin.gameObject.activeSelf, 120);
+    }
+
+    [Fact]
     public void MapScriptsMeetTheirParts()
     {
         Start();
