@@ -103,6 +103,9 @@ public static class Scenes
         GameObject pepperObj = Obj("Pepper", null, 0, 10, "Enemy", "Pepper");
         pepperObj.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
         Box<BoxCollider2D>(pepperObj, 0.6f, 0.6f, false);
+        GameObject pepperSpine = Obj("runningPepperObj", pepperObj);
+        pepperSpine.AddComponent<SkeletonAnimation>();
+        pepperSpine.AddComponent<FlyingPepperSpine>().fly = "fly";
         keeper.pepper = pepperObj.AddComponent<EnemyPepper>();
         keeper.pepper.groundCheck = Obj("GroundCheck", pepperObj, 0, -0.35f).transform;
         keeper.pepper.frontCheck = Obj("FrontCheck", pepperObj, -0.4f, 0).transform;

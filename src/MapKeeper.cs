@@ -116,6 +116,12 @@ public class MapKeeper : MonoBehaviour
         if (pepper != null && pepper.state == EnemyPepper.EnemyPepperState.STATIC && Time.time - pepper.backStageTimeMark > pepperInterval)
         {
             pepper.ReadyOnStage();
+            FlyingPepperSpine pepperSpine = pepper.GetComponentInChildren<FlyingPepperSpine>();
+            if (pepperSpine != null)
+            {
+                pepperSpine.Init();
+                pepperSpine.Fly();
+            }
         }
 
         foreach (Mission m in PlayerData.instance.missions)

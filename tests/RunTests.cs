@@ -162,6 +162,7 @@ public class RunTests : Play
         Assert.Contains(Object.FindObjectsOfType<Animator>(), a => a.floats.ContainsKey("CycleOffset"));
         Until(() => Object.FindObjectsOfType<InstantKillZone>().Any());
         Assert.Equal(EnemyPepper.EnemyPepperState.RUN, MapKeeper.instance.pepper.state);
+        Assert.Equal("fly", MapKeeper.instance.pepper.GetComponentInChildren<Spine.Unity.SkeletonAnimation>().AnimationState.tracks[0].Animation);
         Until(() => MapKeeper.instance.pepper.backStageTimeMark > 0);
         NoErrors();
     }
