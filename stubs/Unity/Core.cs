@@ -106,7 +106,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return m_components.OfType<T>().FirstOrDefault(); }
-        internal Component GetComponent<T>(Type t) where T : Component { return m_components.FirstOrDefault(t.IsInstanceOfType); }
+        internal Component FindComponent(Type t) { return m_components.FirstOrDefault(t.IsInstanceOfType); }
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {

@@ -71,13 +71,18 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
+            DestroyQueued();
+            SceneManagement.SceneManager.ProcessPending();
+            DestroyQueued();
+        }
+        static void DestroyQueued()
+        {
             while (s_destroyQueue.Count > 0)
             {
                 List<Object> queue = s_destroyQueue.ToList();
                 s_destroyQueue.Clear();
                 foreach (Object o in queue) DestroyNow(o);
             }
-            SceneManagement.SceneManager.ProcessPending();
         }
 
         internal static void DestroyNow(Object o)
@@ -335,7 +340,7 @@ namespace UnityEngine
             Object result = go;
             if (isComponent)
             {
-                result = go.m_components.FirstOrDefault(t.IsInstanceOfType);
+                result = go.FindComponent(t);
                 if (result == null) { bool was = s_composing; s_composing = true; result = go.AddComponent(t); s_composing = was; }
                 Fill(go, lengths, depth + 1);
             }
