@@ -139,19 +139,20 @@ namespace UnityEngine
                 }
                 rb.transform.position += new Vector3(dx, dy, 0);
             }
-            Contacts(Colliders());
+            Contacts(all);
         }
 
         static void Contacts(List<Collider2D> all)
         {
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             Vector2[] mins = new Vector2[all.Count], maxs = new Vector2[all.Count];
+            Rigidbody2D[] bodies = all.Select(c => c.body).ToArray();
             for (int i = 0; i < all.Count; i++) all[i].Bounds(out mins[i], out maxs[i]);
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    if (a.gameObject == b.gameObject || (a.body != null && a.body == b.body)) continue;
+                    if (a.gameObject == b.gameObject || (bodies[i] != null && bodies[i] == bodies[j])) continue;
                     if (mins[i].x < maxs[j].x && maxs[i].x > mins[j].x && mins[i].y < maxs[j].y && maxs[i].y > mins[j].y)
                         now.Add(a.m_id < b.m_id ? (a, b) : (b, a));
                 }
