@@ -53,10 +53,15 @@ public abstract class Play : IDisposable
     /// <summary>逐帧推进直到条件成立（等网络时让出一点时间）</summary>
     protected void Until(Func<bool> done, int frames = 3000)
     {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         for (int i = 0; i < frames && !done(); i++)
         {
             Host.Step();
-            if (Host.waitingForNetwork) Thread.Sleep(2);
+            if (Host.waitingForNetwork && clock.Elapsed.TotalSeconds < 30)
+            {
+                Thread.Sleep(2);
+                i--;    // 等网络的帧不计数（机器忙时请求会慢）
+            }
         }
         Assert.True(done(), "condition not reached");
     }
