@@ -37,6 +37,11 @@ public static class Scenes
         return c;
     }
 
+    static void Button(GameObject parent, string name, UnityEngine.Events.UnityAction call)
+    {
+        Obj(name, parent).AddComponent<Button>().onClick.AddListener(call);
+    }
+
     // 常驻：存档、多语言、音乐、游戏起点
     static void Keeper()
     {
@@ -66,6 +71,16 @@ public static class Scenes
         LoadoutBG bg = Obj("LoadoutBG", canvas).AddComponent<LoadoutBG>();
         bg.titleData = Resources.Load<TitleData>("Data/TitleData");
         Obj("Prologue", canvas).AddComponent<Prologue>();
+        // 主界面的按钮，如场景里接好的那样（商店、货币、称号、成就在这部分里没有界面，无广告要付费：不接）
+        Button(view.gameObject, "startButton", view.StartGame);
+        Button(view.gameObject, "musicStageButton", view.OpenMusicStageView);
+        Button(view.gameObject, "bagButton", view.OpenBag);
+        Button(view.gameObject, "chestShopButton", view.OpenChestShopView);
+        Button(view.gameObject, "gradeButton", view.OpenGradeView);
+        Button(view.gameObject, "scoreAddButton", view.OpenScoreAddtion);
+        Button(view.gameObject, "goalButton", view.OpenGoalView);
+        Button(view.gameObject, "dailyGoalButton", view.OpenDailyGoalView);
+        Button(bg.gameObject, "settingButton", bg.OpenSetting);
         LoadoutState state = Obj("LoadoutState").AddComponent<LoadoutState>();
         state.loadoutView = view;
         state.loadoutBG = bg;

@@ -36,7 +36,7 @@ public class LoadoutTests : Play
     public void StartGameLoadsTheRun()
     {
         Start();
-        Click("LoadoutView.StartGame");
+        Press("startButton");
         Assert.Equal("RUNNER", SceneManager.GetActiveScene().name);
         Assert.NotNull(Find<MapKeeper>());
     }
@@ -55,8 +55,8 @@ public class LoadoutTests : Play
         Assert.False(Achievement.CanIClaim());
         Data.AddAchieveProgress(500, 10);
         Assert.True(Achievement.CanIClaim());
-        Click("LoadoutBG.OpenSetting");
-        Click("SettingView.Close");
+        Press("settingButton");
+        Press("SettingsView(Clone)/closeButton");
         Start();
         Assert.False(Data.IsGuideComplete(Config.GuideType.ACHIEVEMENT));
         Click("LoadoutView.CloseOpeningScene");
@@ -68,23 +68,23 @@ public class LoadoutTests : Play
     public void SettingsSwitchSoundAndLanguage()
     {
         Start();
-        Click("LoadoutBG.OpenSetting");
-        Assert.Contains("ChineseButton] not interactable", Screen());
+        Press("settingButton");
+        Assert.Contains("ChineseButton is not interactable", Press("ChineseButton"));
         SettingView view = Find<SettingView>();
-        Click("SettingView.TurnTheMusic");
+        Press("musicSettingImage");
         float volume;
         view.mixer.GetFloat("MusicVolume", out volume);
         Assert.Equal(-80f, volume);
         Assert.Same(view.turnOffSprite, view.musicSettingImage.sprite);
-        Click("SettingView.TurnTheMusic");
+        Press("musicSettingImage");
         view.mixer.GetFloat("MusicVolume", out volume);
         Assert.Equal(MusicPlayer.instance.musicMaxVolume, volume);
 
-        Click("SettingView.SetLanguageEnglish");
+        Press("EnglishButton");
         Host.Step();
         Assert.Equal(LocalizationManager.LANG.ENGLISH, Data.language);
         Assert.Null(Find<SettingView>());
-        Click("LoadoutView.OpenChestShopView");
+        Press("chestShopButton");
         Until(() => Screen().Contains("bronzePriceText: Free"));
 
         Data.language = LocalizationManager.LANG.CHINESE_TRADITIONAL;
@@ -102,7 +102,7 @@ public class LoadoutTests : Play
         Start();
         Data.musicStagePlayTimes[3] = 2;
         Data.musicStageProcess[3] = 40;
-        Click("LoadoutView.OpenMusicStageView");
+        Press("musicStageButton");
         MusicStageCell[] cells = Object.FindObjectsOfType<MusicStageCell>();
         Assert.Equal(10, cells.Length);
         MusicStageCell third = cells.Single(c => c.stageNameText.text.StartsWith("03."));
@@ -110,7 +110,7 @@ public class LoadoutTests : Play
         Assert.Equal("40%", third.processText.text);
         Assert.Equal(40, third.processSlider.value);
 
-        third.Challenge();
+        Press("cellPrefab(Clone)[3]/challengeButton");
         Assert.Equal(3, PlayerPrefs.GetInt("MusicStage"));
         Assert.False(MusicPlayer.instance.GetComponent<AudioSource>().isPlaying);
         Host.Step();
@@ -121,23 +121,20 @@ public class LoadoutTests : Play
     public void GradeViewBribesFinishMissions()
     {
         Start();
-        Click("LoadoutView.OpenGradeView");
+        Press("gradeButton");
         string screen = Screen();
         Assert.Contains("currentLevelText: 1", screen);
         Assert.Contains("currentScoreAddtion: +30%", screen);
         Assert.Contains("nextScoreAddtion: +50%", screen);
         Assert.Equal(Data.missions.Count, Object.FindObjectsOfType<MissionCell>().Length);
         Assert.Contains("missionDesc: 上方角色跳跃", screen);
-        Assert.Contains("buttonCoinFinished] not interactable", screen);
-
+        Assert.Contains("not interactable", Press("buttonCoinFinished"));
         Mission first = Data.missions[0];
-        Click("MissionCell.FinishMissionWithCoin");
-        Assert.Same(first, Data.missions[0]);
 
         Data.coins = 1500;
         Click("GradeView.Open");
-        MissionCell cell = Object.FindObjectsOfType<MissionCell>().First(c => c.missionDesc.text.StartsWith("上方"));
-        cell.FinishMissionWithCoin();
+        Assert.StartsWith("上方", Object.FindObjectsOfType<MissionCell>()[0].missionDesc.text);
+        Press("missionCellPrefab(Clone)[1]/buttonCoinFinished");
         Assert.Equal(500, Data.coins);
         Assert.Equal(1, Data.money);
         Assert.Equal(2, Data.bribeMissionCoinTimes);
@@ -153,13 +150,13 @@ public class LoadoutTests : Play
         Start();
         Data.equipment.Add(50031);
         Data.treasures.Add(10028);
-        Click("LoadoutView.OpenScoreAddtion");
+        Press("scoreAddButton");
         string screen = Screen();
         Assert.Contains("totalScoreAddtionText: 60%", screen);
         Assert.Contains("equipAddtionText: 10%", screen);
         Assert.Contains("treasureAddtionText: 20%", screen);
         Assert.Contains("equipProcessText: 1/7", screen);
-        Click("ScoreAddView.OpenTreasureBagView");
+        Press("treasureBagButton");
         Assert.NotNull(Find<BagTreasureView>());
     }
 
@@ -168,15 +165,15 @@ public class LoadoutTests : Play
     {
         Start();
         Data.hostageDays = 3;
-        Click("LoadoutView.OpenGoalView");
-        Click("GoalView.OpenDailyGoalView");
+        Press("goalButton");
+        Press("GoalView(Clone)/dailyGoalButton");
         GoalDailyView view = Find<GoalDailyView>();
         Assert.Equal(new[] { true, true, true, false, false }, view.ticks.Select(t => t.activeSelf));
-        Click("GoalDailyView.Prize");
+        Press("prizeButton");
         Assert.Equal(2000, Data.coins);
 
         Data.hostageDays = 5;
-        Click("GoalDailyView.Prize");
+        Press("prizeButton");
         Host.Step(20);
         Assert.NotNull(Find<ShopChestView>());
         Assert.Contains("openningChestButton] interactable", Screen());

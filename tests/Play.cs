@@ -72,7 +72,13 @@ public abstract class Play : IDisposable
         Host.Step();
     }
 
-    protected void Press(string button) { ConsolePlayer.Execute(new[] { "button", button }, TextWriter.Null); }
+    /// <summary>按下屏幕上的按钮，返回播放器说的话（按钮不可点击时说明）</summary>
+    protected static string Press(string button)
+    {
+        StringWriter said = new StringWriter();
+        ConsolePlayer.Execute(new[] { "button", button }, said);
+        return said.ToString();
+    }
 
     protected static string Screen() { return ConsolePlayer.Show(); }
 

@@ -6,7 +6,7 @@ public class ShopBagTests : Play
 {
     ShopChestView OpenShop()
     {
-        Click("LoadoutView.OpenChestShopView");
+        Press("chestShopButton");
         Until(() => !Host.waitingForNetwork);
         Host.Step();
         return Find<ShopChestView>();
@@ -26,8 +26,9 @@ public class ShopBagTests : Play
         Assert.Contains("limitationText: 5/500", screen);
         Assert.True(shop.goldButton.interactable);
         Assert.False(shop.gemButton.interactable);
-        Assert.False(shop.bronze10Button.interactable);
+        Assert.Contains("bronze10Button is not interactable", Press("bronze10Button"));
         Assert.Contains("bronzePriceText: 免费", screen);
+        Assert.False(shop.openingChestPanel.activeSelf);
     }
 
     [Fact]
@@ -35,7 +36,7 @@ public class ShopBagTests : Play
     {
         Start();
         OpenShop();
-        Click("ShopChestView.BuyChestBronzeV1");
+        Press("bronzeButton");
         Press("openningChestButton");
         Host.Step(70);
         Assert.Equal(1, Cells());
@@ -46,7 +47,7 @@ public class ShopBagTests : Play
         string screen = Screen();
         Assert.Matches("bronzeCountDown: 0(3:59|4:00)", screen);
         Assert.Contains("bronzeCountDownTail: 后免费", screen);
-        Click("ShopChestView.BuyChestBronzeV1");
+        Assert.Contains("not interactable", Press("bronzeButton"));
         Assert.DoesNotContain("openningChestButton", Screen());
     }
 
@@ -56,7 +57,7 @@ public class ShopBagTests : Play
         Start();
         Data.coins = 240000;
         ShopChestView shop = OpenShop();
-        Click("ShopChestView.BuyChestGemV10");
+        Press("gem10Button");
         Press("openningChestButton");
         Host.Step(70);
         Assert.Equal(10, Data.buyChestCountToday);
@@ -70,7 +71,7 @@ public class ShopBagTests : Play
 
         Press("AfterConfirmButton");
         Assert.True(shop.chestListPanel.activeSelf);
-        Click("ShopChestView.Close");
+        Press("closeButton");
         Host.Step();
         Assert.Null(Find<ShopChestView>());
     }
@@ -117,47 +118,49 @@ public class ShopBagTests : Play
         Start();
         Data.AddEquipment(50021);
         Data.coins = 1000;
-        Click("LoadoutView.OpenBag");
+        Press("bagButton");
         Assert.Equal("default", Find<BagView>().spineGraphic.initialSkinName);
-        Click("BagView.OpenEquipmentBagView");
+        Press("equipmentTab");
         BagEquipmentView bag = Find<BagEquipmentView>();
         Assert.Equal(1 + 1 + 6, bag.content.childCount);
-        bag.content.GetChild(1).GetComponent<ToggleItemCell>().button.onClick.Invoke();
+        Press("toggleCellPrefab(Clone)1/button");
         Assert.Equal("疾风跑裤", bag.equipmentName.text);
         Assert.Equal("奔跑速度提升为120%", bag.equipmentNextLevelDesc.text);
         Assert.True(bag.equipButton.interactable && bag.enhanceButton.interactable);
 
-        Click("BagEquipmentView.Equip");
-        Click("BagEquipmentView.Enhance");
+        Press("equipButton");
+        Press("enhanceButton");
         Assert.Equal(0, Data.coins);
         Assert.Equal(50022, Data.usedEquipment);
         Assert.Equal("jf", Find<BagView>().spineGraphic.initialSkinName);
         Assert.Equal("疾风跑裤+1", bag.equipmentName.text);
         Assert.False(bag.enhanceButton.interactable);
 
-        bag.content.GetChild(2).GetComponent<ToggleItemCell>().button.onClick.Invoke();
-        Assert.False(bag.equipButton.interactable);
-        bag.content.GetChild(0).GetComponent<ToggleItemCell>().button.onClick.Invoke();
-        Click("BagEquipmentView.Equip");
+        Press("toggleCellPrefab(Clone)2/button");
+        Assert.Contains("not interactable", Press("equipButton"));
+        Press("toggleCellPrefab(Clone)0/button");
+        Press("equipButton");
         Assert.Equal(-1, Data.usedEquipment);
     }
 
     [Fact]
-    public void TreasureBagEnhancesWithCoinsAndCrystals()
+    public void TreasureBagEquipsTheSelectedOneAndEnhances()
     {
         Start();
+        Data.AddTreasure(10012);
         Data.AddTreasure(10004);
         Data.coins = 1000;
         Data.CrystalUp(10001, 10);
-        Click("LoadoutView.OpenTreasureBagView");
+        Press("bagButton");
+        Press("treasureTab");
         BagTreasureView bag = Find<BagTreasureView>();
         Assert.Equal(8, bag.content.childCount);
-        bag.content.GetChild(0).GetComponent<ToggleItemCell>().button.onClick.Invoke();
+        Press("toggleCellPrefab(Clone)[2]/button");
         Assert.Equal("使用后触发向前飞行12秒", bag.itemSelectedDesc1st.text);
         Assert.Equal("10", bag.enhanceCrystalCount.text);
         Assert.True(bag.enhanceButton.interactable);
-        Click("BagTreasureView.Equip");
-        Click("BagTreasureView.Enhance");
+        Press("equipButton");
+        Press("enhanceButton");
         Assert.Equal(0, Data.coins);
         Assert.Equal(0, Data.crystals[10001]);
         Assert.Equal(10005, Data.usedTreasure);
@@ -171,22 +174,23 @@ public class ShopBagTests : Play
     {
         Start();
         Data.characters.Add("nobody");
-        Click("LoadoutView.OpenRunnerBagView");
+        Press("bagButton");
+        Press("runnerTab");
         BagRunnerView runners = Find<BagRunnerView>();
         Assert.Equal(1, runners.content.childCount);
-        Click("BagRunnerView.OpenAssistantList");
+        Press("tabButton4Assistant");
         Host.Step();
         Assert.Equal(1, runners.content.childCount);
         Assert.False(runners.tabButton4Assistant.interactable);
 
         Data.AddBiscuit(Biscuit.BiscuitType.SCORE, 3);
         Data.AddBiscuit(Biscuit.BiscuitType.LIFE, 1);
-        Click("LoadoutView.OpenBiscuitBagView");
+        Press("biscuitTab");
         BagBiscuitView biscuits = Find<BagBiscuitView>();
         BagItemCell[] cells = Object.FindObjectsOfType<BagItemCell>();
         Assert.Equal(new[] { "3", "1" }, cells.Select(c => c.itemCountText.text));
-        cells[0].button.onClick.Invoke();
-        cells[1].button.onClick.Invoke();
+        Press("itemCellPrefab(Clone)[1]/button");
+        Press("itemCellPrefab(Clone)[2]/button");
         Assert.Equal("生命饼干", biscuits.highlightName.text);
         Assert.Equal(new[] { false, true }, cells.Select(c => c.selectedIcon.activeSelf));
     }

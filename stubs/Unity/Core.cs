@@ -263,12 +263,37 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    /// <summary>代码加的监听，加上布局里接好的调用（"类型.方法"：从所在物体往上找到该组件；随克隆带走）</summary>
     public class UnityEvent
     {
         readonly List<UnityAction> m_calls = new List<UnityAction>();
+        internal List<string> m_persistent = new List<string>();
+        internal GameObject m_owner;
         public void AddListener(UnityAction call) { m_calls.Add(call); }
         public void RemoveAllListeners() { m_calls.Clear(); }
-        public void Invoke() { foreach (UnityAction a in m_calls.ToList()) a(); }
+        public void Invoke()
+        {
+            foreach (string call in m_persistent) CallPersistent(call);
+            foreach (UnityAction a in m_calls.ToList()) a();
+        }
+        void CallPersistent(string call)
+        {
+            string[] tm = call.Split('.');
+            Component c = null;
+            for (Transform t = m_owner.transform; t != null && c == null; t = t.parent)
+                c = t.gameObject.m_components.FirstOrDefault(x => x.GetType().Name == tm[0]);
+            if (c == null) { Debug.LogError("no " + tm[0] + " above " + m_owner.transform.path); return; }
+            MethodInfo m = c.GetType().GetMethods().First(x => x.Name == tm[1] && x.GetParameters().All(p => p.IsOptional));
+            try { m.Invoke(c, m.GetParameters().Select(p => p.DefaultValue).ToArray()); }
+            catch (TargetInvocationException e) { Host.Report(e.InnerException); }
+        }
+        internal UnityEvent CloneFor(GameObject owner)
+        {
+            UnityEvent copy = (UnityEvent)Activator.CreateInstance(GetType());
+            copy.m_persistent = m_persistent;
+            copy.m_owner = owner;
+            return copy;
+        }
     }
 }
 

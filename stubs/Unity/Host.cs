@@ -239,6 +239,7 @@ namespace UnityEngine
         static object MapValue(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
+            if (v is Events.UnityEvent ev) return ev.CloneFor(ev.m_owner != null && map.TryGetValue(ev.m_owner, out Object owner) ? (GameObject)owner : ev.m_owner);
             if (v is Array a)
             {
                 Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

@@ -38,7 +38,6 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : Events.UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        internal override void OnCloned() { onClick = new ButtonClickedEvent(); }
     }
 
     public class Slider : Selectable
