@@ -71,6 +71,7 @@ public static class Scenes
         LoadoutBG bg = Obj("LoadoutBG", canvas).AddComponent<LoadoutBG>();
         bg.titleData = Resources.Load<TitleData>("Data/TitleData");
         Obj("Prologue", canvas).AddComponent<Prologue>();
+        Obj("TestData").AddComponent<TestData>();
         // 主界面的按钮，如场景里接好的那样（商店、货币、称号、成就在这部分里没有界面，无广告要付费：不接）
         Button(view.gameObject, "startButton", view.StartGame);
         Button(view.gameObject, "musicStageButton", view.OpenMusicStageView);

@@ -61,6 +61,7 @@ public class GoalDailyView : MonoBehaviour
             default:
                 break;
         }
+        PlayerData.instance.Save();
     }
     IEnumerator PrizeSilverChest()
     {

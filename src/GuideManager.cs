@@ -8,14 +8,13 @@ public class GuideManager : MonoBehaviour
     public string guidePath = "Prefabs/UI/Guide/";
     private GameObject m_guide;
 
-    // 能显示引导则返回true
+    // 能显示引导则返回true；正显示着别的引导时不显示，留到下次
     public bool Setup(string scenario)
     {
         GameObject prefab = Resources.Load(guidePath + scenario) as GameObject;
-        if (prefab == null)
+        if (prefab == null || m_guide != null)
             return false;
 
-        Close();
         m_guide = Instantiate(prefab);
         m_guide.transform.SetParent(transform, false);
         return true;

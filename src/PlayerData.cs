@@ -52,7 +52,8 @@ public class PlayerData
     public int isNoAd;
     public LocalizationManager.LANG language = LocalizationManager.LANG.CHINESE_SIMPLE;
     public string wawid = string.Empty;
-    public string token = string.Empty;
+    [System.NonSerialized]
+    public string token = string.Empty;     // 只在这一次运行里有效，不存档
 
     //--------------------------------------------------------------------------------------------------------------------------
     // 读档，没有存档则是新玩家

@@ -8,6 +8,7 @@ public class TestData : MonoBehaviour
     {
         PlayerInfo playerInfo = new PlayerInfo();
         playerInfo.coin = 1;
+        RecordManager.instance.Save(SaveType.playerInfo, playerInfo);
     }
 
     void Update()

@@ -148,7 +148,10 @@ public class Treasure
 		if(description.Contains("加速"))
 			runner.StartCoroutine(Accelerate(runner, effect));
 		if(description.Contains("无敌"))
-			runner.SetShield(effect);
+		{
+			int longer = Equipment.CheckEquipmentEffect(50031);	// 寒冰跑裤：无敌时长提高为[replace]%
+			runner.SetShield(longer > 0 ? effect * longer / 100f : effect);
+		}
 		if(description.Contains("吸金"))
 		{
 			int t = Config.instance.treasureGroupid2Effect2.ContainsKey(m_groupid) ? Config.instance.treasureGroupid2Effect2[m_groupid][m_enhanceLevel] : effect;

@@ -42,16 +42,10 @@ public class LoadoutTests : Play
     }
 
     [Fact]
-    public void GuidesShowOnceAndAreCompleted()
+    public void GuidesShowOneAtAnOpeningAndAreCompletedWhenShown()
     {
         Start();
         Assert.True(Data.IsGuideComplete(Config.GuideType.NEW_GAME));
-        Data.equipment.Add(50011);
-        Data.Save();
-        Start();
-        Assert.Contains("GuideText", Screen());
-        Assert.True(Data.IsGuideComplete(Config.GuideType.NEW_EQUIPMENT));
-
         Assert.False(Achievement.CanIClaim());
         Data.AddAchieveProgress(500, 10);
         Assert.True(Achievement.CanIClaim());
@@ -59,8 +53,18 @@ public class LoadoutTests : Play
         Press("SettingsView(Clone)/closeButton");
         Start();
         Assert.False(Data.IsGuideComplete(Config.GuideType.ACHIEVEMENT));
+
         Click("LoadoutView.CloseOpeningScene");
+        Data.equipment.Add(50011);
+        Data.Save();
         Start();
+        Assert.Contains("GuideText: 获得了新跑裤", Screen());
+        Assert.True(Data.IsGuideComplete(Config.GuideType.NEW_EQUIPMENT));
+        Assert.False(Data.IsGuideComplete(Config.GuideType.ACHIEVEMENT));
+        Press("closeButton");
+        Assert.DoesNotContain("GuideText", Screen());
+        Start();
+        Assert.Contains("GuideText: 有成就可以领取了", Screen());
         Assert.True(Data.IsGuideComplete(Config.GuideType.ACHIEVEMENT));
     }
 
@@ -171,8 +175,10 @@ public class LoadoutTests : Play
         Assert.Equal(new[] { true, true, true, false, false }, view.ticks.Select(t => t.activeSelf));
         Press("prizeButton");
         Assert.Equal(2000, Data.coins);
-
+        Start();
+        Assert.Equal(2000, Data.coins);
         Data.hostageDays = 5;
+        Press("dailyGoalButton");
         Press("prizeButton");
         Host.Step(20);
         Assert.NotNull(Find<ShopChestView>());

@@ -14,17 +14,16 @@ using Xunit;
 public abstract class Play : IDisposable
 {
     static GameServer s_server;
+    protected static string serverFile;
     protected readonly string save = Path.Combine(Path.GetTempPath(), "alie-test-" + Guid.NewGuid().ToString("N"));
 
     protected Play()
     {
         if (s_server == null)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            s_server = new GameServer(port);
+            int port = FreePort();
+            serverFile = Path.Combine(Path.GetTempPath(), "alie-test-server-" + port + ".json");
+            s_server = new GameServer(port, serverFile);
             s_server.Start();
             Scenes.Register();
             Config.URL = "http://127.0.0.1:" + port;
@@ -32,6 +31,15 @@ public abstract class Play : IDisposable
         Directory.CreateDirectory(save);
         Application.persistentDataPath = save;
         UnityEngine.Random.InitState(7);
+    }
+
+    protected static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     public void Dispose()

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class PlayerDataTests : Play
@@ -58,10 +60,33 @@ public class PlayerDataTests : Play
         Start();
         Assert.Equal(9, Data.titleGroupid2Distribution.Count);
         Assert.EndsWith("%", Data.titleGroupid2Distribution[1]);
-        Assert.Contains("\"token\":\"" + Data.token, File.ReadAllText(Path.Combine(save, "PlayerData.dat")));
+        Assert.DoesNotContain(Data.token, File.ReadAllText(Path.Combine(save, "PlayerData.dat")));
         Host.Step(60 * Config.checkLoginRange - 200);
         Assert.False(Host.waitingForNetwork);
         Until(() => Host.waitingForNetwork, 400);
+    }
+
+    [Fact]
+    public void TheServerKeepsItsPlayersAcrossARestartAndOutlivesAClientThatLeft()
+    {
+        Start();
+        using (Socket gone = new Socket(SocketType.Stream, ProtocolType.Tcp))
+        {
+            gone.Connect(new System.Uri(Config.URL).Host, new System.Uri(Config.URL).Port);
+            gone.Send(System.Text.Encoding.ASCII.GetBytes("GET /game/ping HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n"));
+            gone.LingerState = new LingerOption(true, 0);
+        }
+        string url = Config.URL;
+        GameServer restarted = new GameServer(FreePort(), serverFile);
+        restarted.Start();
+        Config.URL = "http://127.0.0.1:" + restarted.port;
+        try
+        {
+            Start();    // 重启的服务器认得先前注册的 wawid：登录拿到 token
+        }
+        finally { Config.URL = url; restarted.Stop(); }
+        Start();
+        NoErrors();
     }
 
     [Fact]
@@ -131,14 +156,34 @@ public class PlayerDataTests : Play
     }
 
     [Fact]
-    public void RecordManagerStillRoundTripsPlayerInfo()
+    public void TestDataSavesPlayerInfoAndReadsItBack()
     {
         Start();
-        RecordManager.instance.Save(SaveType.playerInfo, new PlayerInfo { coin = 42 });
+        Assert.True(File.Exists(Path.Combine(save, "PlayerInfo.dat")));
         StringWriter log = new StringWriter();
         System.Console.SetOut(log);
-        new GameObject("test").AddComponent<TestData>().LoadData();
+        Click("TestData.LoadData");
         System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-        Assert.Contains("42", log.ToString());
+        Assert.Equal("1", log.ToString().Trim());
+    }
+
+    [Fact]
+    public void WithNoServerNoRequestGoesOutWithAnOldToken()
+    {
+        Start();
+        string url = Config.URL;
+        Config.URL = "http://127.0.0.1:1";
+        try
+        {
+            Host.Reset();
+            SceneManager.LoadScene("Loadout");
+            Host.Step(2);
+            Assert.Equal(string.Empty, Data.token);
+            Until(() => !Host.waitingForNetwork);
+            Press("chestShopButton");
+            Host.Step(60 * Config.checkLoginRange + 5);
+            Assert.False(Host.waitingForNetwork);
+        }
+        finally { Config.URL = url; }
     }
 }

@@ -138,15 +138,22 @@ public class RunTests : Play
         Assert.False(runner.xiaojiSpine.freeze);
 
         Data.UseTreasure(10036);
+        Data.AddEquipment(50031);
+        Data.Equip(50031);
         Data.Save();
         Start("RUNNER");
         Host.Step(2);
         Until(() => Object.FindObjectsOfType<CollectCoinV2>().Length > 0);
         CollectCoinV2 coin = Object.FindObjectsOfType<CollectCoinV2>()[0];
         MapKeeper.instance.UseTreasure();
+        float used = Time.time;
         Assert.True(runner.IsShieldUp);
         Assert.Equal("Magnet", runner.magnetAnimator.lastTrigger);
         Until(() => !coin.gameObject.activeSelf, 120);
+        Until(() => Time.time > used + 16);
+        Assert.True(runner.IsShieldUp);     // 寒冰跑裤：15秒的无敌长到110%
+        Until(() => !runner.IsShieldUp);
+        Assert.True(Time.time < used + 17);
     }
 
     [Fact]

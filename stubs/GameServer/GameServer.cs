@@ -1,10 +1,13 @@
 // 替身：游戏服务器。回答 HttpHandler.GenerateURL 拼出的每个路径，回复 "code:json"；
-// 全在内存里：发出的 wawid 与 token、免费宝箱时间、每日解救人质、上传的最高分。只监听 127.0.0.1。
+// 玩家（发出的 wawid、免费宝箱时间、每日解救人质、上传的最高分）存在一个文件里，重启不丢；token 只在内存里。
+// 文件：GAME_SERVER_DATA，默认当前目录的 server-data.json。只监听 127.0.0.1。
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 using UnityEngine;
 
@@ -18,21 +21,25 @@ public class GameServer
     }
 
     readonly HttpListener m_listener = new HttpListener();
-    readonly Dictionary<string, Player> m_players = new Dictionary<string, Player>();   // wawid → 玩家
+    Dictionary<string, Player> m_players = new Dictionary<string, Player>();   // wawid → 玩家
     readonly Dictionary<string, string> m_tokens = new Dictionary<string, string>();    // token → wawid
     readonly object m_lock = new object();
+    readonly string m_file;
+    static readonly JsonSerializerOptions s_json = new JsonSerializerOptions { IncludeFields = true };
     public readonly int port;
 
-    public GameServer(int port)
+    public GameServer(int port, string file)
     {
         this.port = port;
+        m_file = file;
         m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        if (File.Exists(file)) m_players = JsonSerializer.Deserialize<Dictionary<string, Player>>(File.ReadAllText(file), s_json);
     }
 
     public static void Main(string[] args)
     {
         string port = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "20000";
-        GameServer server = new GameServer(int.Parse(port));
+        GameServer server = new GameServer(int.Parse(port), Environment.GetEnvironmentVariable("GAME_SERVER_DATA") ?? "server-data.json");
         server.Start();
         Console.WriteLine("game server stand-in listening on http://127.0.0.1:" + port);
         Thread.Sleep(Timeout.Infinite);
@@ -49,11 +56,19 @@ public class GameServer
                 try { ctx = m_listener.GetContext(); }
                 catch (Exception) { return; }
                 string reply;
-                lock (m_lock) reply = Answer(ctx.Request.Url.AbsolutePath, ctx.Request.QueryString);
+                lock (m_lock)
+                {
+                    reply = Answer(ctx.Request.Url.AbsolutePath, ctx.Request.QueryString);
+                    File.WriteAllText(m_file, JsonSerializer.Serialize(m_players, s_json));
+                }
                 Console.WriteLine(ctx.Request.Url.PathAndQuery + " -> " + reply);
                 byte[] body = Encoding.UTF8.GetBytes(reply);
-                ctx.Response.OutputStream.Write(body, 0, body.Length);
-                ctx.Response.Close();
+                try
+                {
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    ctx.Response.Close();
+                }
+                catch (Exception e) { Console.WriteLine("client went away: " + e.Message); }   // 客户端已退出
             }
         }) { IsBackground = true }.Start();
     }
