@@ -181,7 +181,8 @@ public static class Scenes
         controller.ObstacleWaterPrefab = Resources.Load<GameObject>("Prefabs/Editor/ObstacleWater");
         controller.ObstacleVinePrefab = Resources.Load<GameObject>("Prefabs/Editor/ObstacleVine");
         controller.WhatIsObstacle = LayerMask.GetMask("Obstacle");
-        Obj("GenerateStage").AddComponent<GenerateStage>().stage01 = Resources.Load<StageData>("Data/Stage01");
+        GenerateStage generate = Obj("GenerateStage").AddComponent<GenerateStage>();
+        generate.stage01 = Resources.Load<StageData>("Data/Stage01");
 
         // 编辑器的试验品：收集道具、小吉跳跃、关卡按钮列、显示/隐藏面板、置前
         Obj("ItemController").AddComponent<ItemController>();
@@ -196,8 +197,20 @@ public static class Scenes
         CollectItemTrigger trigger = wine.AddComponent<CollectItemTrigger>();
         trigger.ItemType = "WINE";
         trigger.setOriginalPosX(0);
-        Obj("StageList", canvas).AddComponent<ScrollViewContentController>();
-        Obj("ShowPanelButton", canvas).AddComponent<Button>().gameObject.AddComponent<ShowOrHidePanel>();
+        Obj("StageList", canvas).AddComponent<ScrollViewContentController>().StageButtonPrefab = Resources.Load<GameObject>("Prefabs/Editor/StageButton");
+        // 显示/隐藏的面板：放道具、事件，保存与生成关卡（要参数的障碍物用 click）
+        GameObject panel = Obj("Panel", canvas);
+        panel.SetActive(false);
+        Button(panel, "wineButton", items.AddItemVine);
+        Button(panel, "knifeButton", items.AddItemKnife);
+        Button(panel, "pepperButton", items.AddItemPepper);
+        Button(panel, "stormButton", events.addEventStorm);
+        Button(panel, "stormStopButton", events.addEventStopStorm);
+        Button(panel, "eclipseButton", events.addEventEclipse);
+        Button(panel, "eclipseStopButton", events.addEventEclipseStop);
+        Button(panel, "saveButton", controller.SaveStage);
+        Button(panel, "generateButton", generate.gennerateStage01);
+        Obj("ShowPanelButton", canvas).AddComponent<Button>().gameObject.AddComponent<ShowOrHidePanel>().myPanel = panel;
         Obj("FrontPanel", canvas).AddComponent<ComeToFront>();
     }
 }

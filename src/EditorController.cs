@@ -56,6 +56,63 @@ public class EditorController : MonoBehaviour {
 
         Transform cameraTransform = Camera.main.transform;
         cameraTransform.position = new Vector3(EditorItems.instance.cameraSlider.value / 10f, cameraTransform.position.y, cameraTransform.position.z);
+
+        // 右键：没有正在放置的东西时，拿掉鼠标下已固定的障碍物、道具或事件
+        if (Input.GetMouseButtonDown(1) && !isPlacing()) {
+            removePiece(new Vector2(mousePositionX, mousePositionY));
+        }
+    }
+
+    bool isPlacing() {
+        foreach (EditorPlaceObject o in FindObjectsOfType<EditorPlaceObject>()) {
+            if (!o.isFixed()) return true;
+        }
+        foreach (EditorPlaceItem i in FindObjectsOfType<EditorPlaceItem>()) {
+            if (!i.isFixed()) return true;
+        }
+        foreach (EditorPlaceEvent e in FindObjectsOfType<EditorPlaceEvent>()) {
+            if (!e.isFixed()) return true;
+        }
+        return false;
+    }
+
+    void removePiece(Vector2 mouse) {
+        Collider2D hit = Physics2D.OverlapPoint(mouse, WhatIsObstacle);
+        if (hit != null) {
+            removeObstacle(hit.GetComponent<EditorPlaceObject>(), hit.GetComponent<BoxCollider2D>());
+            return;
+        }
+        hit = Physics2D.OverlapPoint(mouse, EditorItems.instance.WhatIsItem);
+        if (hit != null) {
+            EditorPlaceItem item = hit.GetComponent<EditorPlaceItem>();
+            EditorItems.instance.unregisterItemPosition(item.getItemType(), item.transform.position.x, item.transform.position.y);
+            Destroy(item.gameObject);
+            return;
+        }
+        // 事件标记没有碰撞框：按离鼠标的远近找
+        foreach (EditorPlaceEvent e in FindObjectsOfType<EditorPlaceEvent>()) {
+            if (Mathf.Abs(e.transform.position.x - mouse.x) < 0.5f && Mathf.Abs(e.transform.position.y - mouse.y) < 1f) {
+                EditorEvents.instance.unregisterEvent(e.getEventType(), e.transform.position.x);
+                Destroy(e.getEventText().gameObject);
+                Destroy(e.gameObject);
+                return;
+            }
+        }
+    }
+
+    // 一排火焰或水按碰撞框宽度算出个数，拿掉它登记的每个位置；藤蔓连同藏着的道具
+    void removeObstacle(EditorPlaceObject obstacle, BoxCollider2D box) {
+        string obstacleType = obstacle.GetObstacleType();
+        float posX = obstacle.transform.position.x;
+        float width = obstacleType2Gameobject[obstacleType].GetComponent<BoxCollider2D>().size.x;
+        int count = (int)(box.size.x / width + 0.5f);
+        for (int i = 0; i < count; i++) {
+            unregisterObstaclePosition(obstacleType, posX + i * width);
+        }
+        if (obstacleType == ObstacleTypeVine) {
+            EditorItems.instance.unregisterVineHiddenItemPosition(posX, EditorItems.instance.getVineItemType(posX));
+        }
+        Destroy(obstacle.gameObject);
     }
 
     public List<string> getObstacleTypes() {
@@ -82,6 +139,12 @@ public class EditorController : MonoBehaviour {
         if (posX > maxPositionX) {
             maxPositionX = posX;
         }
+    }
+
+    public void unregisterObstaclePosition(string obstacleType, float posX) {
+        List<string> positions = new List<string>(getObstacleSetting(obstacleType).Split('|'));
+        positions.Remove(posX.ToString("f2"));
+        obstacleType2setting[obstacleType] = string.Join("|", positions);
     }
 
     // 读出保存的障碍物，每个位置一个
@@ -134,9 +197,8 @@ public class EditorController : MonoBehaviour {
     // 保存障碍物、道具与事件
     public void SaveStage() {
         foreach (string obstacleType in ObstacleTypes) {
-            string setting = getObstacleSetting(obstacleType);
-            if (setting != string.Empty) {
-                PlayerPrefs.SetString(obstacleType, setting);
+            if (obstacleType2setting.ContainsKey(obstacleType)) {
+                PlayerPrefs.SetString(obstacleType, getObstacleSetting(obstacleType));
             }
         }
         EditorItems.instance.setRunSceneParam();

@@ -10,6 +10,10 @@ public class EditorPlaceEvent : MonoBehaviour {
         isPlaceOK = true;
     }
 
+    public bool isFixed() {
+        return isPlaceOK;
+    }
+
     public void setEventText(Text t) {
         eventText = t;
     }

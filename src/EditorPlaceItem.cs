@@ -21,6 +21,10 @@ public class EditorPlaceItem : MonoBehaviour {
         gameObject.GetComponent<BoxCollider2D>().size = new Vector2(0, 0);
     }
 
+    public bool isFixed() {
+        return isPlaceOK;
+    }
+
     public string getItemType() {
         return itemType;
     }

@@ -26,6 +26,11 @@ public class EditorPlaceObject : MonoBehaviour {
         gameObject.GetComponent<BoxCollider2D>().size = new Vector2(0, 0);
     }
 
+    public bool isFixed()
+    {
+        return isPlaceOK;
+    }
+
     public string GetObstacleType()
     {
         return obstacleType;

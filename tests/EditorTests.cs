@@ -83,27 +83,46 @@ public class EditorTests : Play
         Assert.Empty(EditorEvents.instance.getEventSetting());
     }
 
+    // 面板里的按钮：面板隐藏着就先按显示/隐藏
+    void Panel(string button)
+    {
+        if (!Find<ShowOrHidePanel>().myPanel.activeSelf) Press("ShowPanelButton");
+        Press(button);
+    }
+
     [Fact]
-    public void SavedStagesComeBackAndGenerateTheirSettings()
+    public void SavedStagesComeBackWithoutWhatARightClickRemoved()
     {
         Start("Editor");
         Click("EditorController.AddObstacleFlames", "2");
         Mouse(4, 0, 0);
         Click("EditorController.AddObstacleVine", "KNIFE");
         Mouse(9, 0, 0);
-        Click("EditorItems.AddItemPepper");
+        Click("EditorController.AddObstacleWater", "2");
+        Mouse(20, 0, 0);
+        Panel("wineButton");
         Mouse(6, 2, 0);
-        Click("EditorEvents.addEventEclipse");
+        Panel("stormButton");
         Mouse(15, 0, 0);
-        Click("EditorController.SaveStage");
+        Panel("eclipseButton");
+        Mouse(25, 0);
+        Mouse(9, 0.5f, 1);      // 正在放置的日食被丢下，藤蔓还在
+        Host.Step();
+        Assert.Equal("9.00", EditorController.instance.getObstacleSetting("VINE"));
+        Mouse(9, 0.5f, 1);
+        Mouse(15, 3, 1);
+        Mouse(22, -2, 1);
+        Host.Step();
+        Assert.Single(All<EditorPlaceObject>());
+        Assert.DoesNotContain("开始刮风", Screen());
+        Panel("saveButton");
 
         Start("Editor");
-        Assert.Equal(3, All<EditorPlaceObject>().Length);
+        Assert.Equal(2, All<EditorPlaceObject>().Length);
         Assert.Single(All<EditorPlaceItem>());
-        Assert.Single(All<EditorPlaceEvent>());
-        Click("GenerateStage.gennerateStage01");
-        Assert.Equal(new[] { "BGForeCount:1", "FLAMES:4.00|5.50", "VINE:9.00", "PEPPER:6.00,0.70", "ITEM_LIST:KNIFE|PEPPER",
-            "ITEM_COLLECT_LIST:PEPPER|KNIFE", "VINE_ITEM_LIST:9.00,KNIFE", "EVENT_ECLIPSE:15.00" },
+        Assert.Empty(All<EditorPlaceEvent>());
+        Panel("generateButton");
+        Assert.Equal(new[] { "BGForeCount:1", "FLAMES:4.00|5.50", "WINE:6.00,0.70", "ITEM_LIST:WINE", "ITEM_COLLECT_LIST:WINE" },
             Find<GenerateStage>().stage01.settings);
     }
 
@@ -111,10 +130,11 @@ public class EditorTests : Play
     public void TestPiecesDoTheirPart()
     {
         Start("Editor");
-        Assert.Equal(2, Find<ScrollViewContentController>().transform.childCount);
+        Assert.Contains("StageList/StageButton(Clone)[2]] interactable", Screen());
         Transform front = Find<ComeToFront>().transform;
         Assert.Same(front, front.parent.GetChild(front.parent.childCount - 1));
         ShowOrHidePanel panel = Find<ShowOrHidePanel>();
+        Assert.False(panel.myPanel.activeSelf);
         Press("ShowPanelButton");
         Assert.True(panel.myPanel.activeSelf);
 

@@ -81,5 +81,6 @@ namespace UnityEngine
     {
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
+        public static float Abs(float f) { return f < 0 ? -f : f; }
     }
 }
