@@ -1,6 +1,5 @@
 // 替身：游戏窗口。从标准输入读命令（key、button、click、mouse、wait、show、quit），把屏幕印成文字
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -43,7 +42,7 @@ namespace UnityEngine
                     break;
                 case "button":
                     Button b = Host.LiveObjects().SelectMany(g => g.m_components.OfType<Button>())
-                        .FirstOrDefault(x => x.enabled && (x.name == w[1] || PathOf(x.transform).EndsWith("/" + w[1])));
+                        .FirstOrDefault(x => x.enabled && (x.name == w[1] || x.transform.path.EndsWith("/" + w[1])));
                     if (b == null) output.WriteLine("no button " + w[1]);
                     else if (!b.interactable) output.WriteLine(w[1] + " is not interactable");
                     else b.onClick.Invoke();
@@ -99,14 +98,6 @@ namespace UnityEngine
             return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>物体的路径；同名的兄弟（同一布局做出的单元格）按次序加 [1]、[2]…</summary>
-        static string PathOf(Transform t)
-        {
-            if (t.parent == null) return t.name;
-            List<Transform> same = t.parent.m_children.Where(c => c.name == t.name).ToList();
-            return PathOf(t.parent) + "/" + t.name + (same.Count > 1 ? "[" + (same.IndexOf(t) + 1) + "]" : "");
-        }
-
         /// <summary>屏幕：每个显示中的文字及其内容，每个显示中的按钮及能否点击</summary>
         public static string Show()
         {
@@ -115,9 +106,9 @@ namespace UnityEngine
             foreach (GameObject go in Host.LiveObjects())
                 foreach (Component c in go.m_components)
                 {
-                    if (c is Text t && t.enabled && t.text != "") s.WriteLine(PathOf(go.transform) + ": " + t.text.Replace("\r\n", " / ").Replace("\n", " / "));
-                    else if (c is TextMesh tm && tm.text != "") s.WriteLine(PathOf(go.transform) + ": " + tm.text);
-                    else if (c is Button b && b.enabled) s.WriteLine("[" + PathOf(go.transform) + "] " + (b.interactable ? "interactable" : "not interactable"));
+                    if (c is Text t && t.enabled && t.text != "") s.WriteLine(go.transform.path + ": " + t.text.Replace("\r\n", " / ").Replace("\n", " / "));
+                    else if (c is TextMesh tm && tm.text != "") s.WriteLine(go.transform.path + ": " + tm.text);
+                    else if (c is Button b && b.enabled) s.WriteLine("[" + go.transform.path + "] " + (b.interactable ? "interactable" : "not interactable"));
                 }
             return s.ToString();
         }

@@ -211,7 +211,16 @@ namespace UnityEngine
             m_parent.m_children.Add(this);
         }
         public IEnumerator GetEnumerator() { return m_children.ToList().GetEnumerator(); }
-        public string path { get { return m_parent == null ? name : m_parent.path + "/" + name; } }
+        /// <summary>物体的路径；同名的兄弟（同一布局做出的单元格）按次序加 [1]、[2]…</summary>
+        public string path
+        {
+            get
+            {
+                if (m_parent == null) return name;
+                List<Transform> same = m_parent.m_children.Where(c => c.name == name).ToList();
+                return m_parent.path + "/" + name + (same.Count > 1 ? "[" + (same.IndexOf(this) + 1) + "]" : "");
+            }
+        }
     }
 
     public class RectTransform : Transform
