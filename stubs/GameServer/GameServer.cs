@@ -59,7 +59,8 @@ public class GameServer
                 lock (m_lock)
                 {
                     reply = Answer(ctx.Request.Url.AbsolutePath, ctx.Request.QueryString);
-                    File.WriteAllText(m_file, JsonSerializer.Serialize(m_players, s_json));
+                    File.WriteAllText(m_file + "." + port, JsonSerializer.Serialize(m_players, s_json));
+                    File.Move(m_file + "." + port, m_file, true);   // 整个换上：同时读文件的不会读到写了一半的
                 }
                 Console.WriteLine(ctx.Request.Url.PathAndQuery + " -> " + reply);
                 byte[] body = Encoding.UTF8.GetBytes(reply);
