@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine.UI;
 
@@ -85,17 +84,7 @@ namespace UnityEngine
             string[] tm = target.Split('.');
             Component c = Host.LiveObjects().SelectMany(g => g.m_components).LastOrDefault(x => x.GetType().Name == tm[0])
                 ?? throw new ArgumentException("no active " + tm[0]);
-            MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == tm[1] && x.GetParameters().Count(p => !p.IsOptional) <= args.Length)
-                ?? throw new ArgumentException("no method " + target);
-            ParameterInfo[] ps = m.GetParameters();
-            object[] values = ps.Select((p, i) => i < args.Length ? Parse(p.ParameterType, args[i]) : p.DefaultValue).ToArray();
-            try { m.Invoke(c, values); }
-            catch (TargetInvocationException e) { Host.Report(e.InnerException); }
-        }
-        static object Parse(Type t, string s)
-        {
-            if (t.IsEnum) return Enum.Parse(t, s, true);
-            return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+            Events.UnityEvent.Call(c, tm[1], args);
         }
 
         /// <summary>屏幕：每个显示中的文字及其内容，每个显示中的按钮及能否点击</summary>

@@ -292,9 +292,21 @@ namespace UnityEngine.Events
             for (Transform t = m_owner.transform; t != null && c == null; t = t.parent)
                 c = t.gameObject.m_components.FirstOrDefault(x => x.GetType().Name == tm[0]);
             if (c == null) { Debug.LogError("no " + tm[0] + " above " + m_owner.transform.path); return; }
-            MethodInfo m = c.GetType().GetMethods().First(x => x.Name == tm[1] && x.GetParameters().All(p => p.IsOptional));
-            try { m.Invoke(c, m.GetParameters().Select(p => p.DefaultValue).ToArray()); }
+            Call(c, tm[1], new string[0]);
+        }
+        /// <summary>调用组件的公有方法：参数从字符串转换，没给的取默认值；方法里的异常交给 Host.Report</summary>
+        internal static void Call(Component c, string method, string[] args)
+        {
+            MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) <= args.Length)
+                ?? throw new ArgumentException("no method " + c.GetType().Name + "." + method);
+            object[] values = m.GetParameters().Select((p, i) => i < args.Length ? Parse(p.ParameterType, args[i]) : p.DefaultValue).ToArray();
+            try { m.Invoke(c, values); }
             catch (TargetInvocationException e) { Host.Report(e.InnerException); }
+        }
+        static object Parse(Type t, string s)
+        {
+            if (t.IsEnum) return Enum.Parse(t, s, true);
+            return Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
         }
         internal UnityEvent CloneFor(GameObject owner)
         {
