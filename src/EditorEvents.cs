@@ -164,12 +164,7 @@ public class EditorEvents : MonoBehaviour
 
             List<string> positionList = event2positions[key];
 
-            if (positionList.Count <= 0)
-            {
-                continue;
-            }
-
-
+            // 拿掉后空了的事件也写下（空串），否则下次读回旧的
             string result = string.Empty;
 
             foreach (string positionX_string in positionList)

@@ -289,34 +289,12 @@ public class EditorItems : MonoBehaviour {
     }
 
     public void setRunSceneParam() {
-        if (itemTypesCollectList.Count <= 0) {
-            return;
-        }
-       
+        // 拿掉后空了的道具、藤蔓道具和道具列表也要写下，否则下次读回旧的
         foreach (string itemType in ItemTypes) {
-            if (!itemType2setting.ContainsKey(itemType)) {
-                continue;
-            }
-            if (string.Empty == itemType2setting[itemType]) {
-                continue;
-            }
-            PlayerPrefs.SetString(itemType, itemType2setting[itemType]);
+            PlayerPrefs.SetString(itemType, getItemSetting(itemType));
         }
 
-        if (posX2VineHiddenItem.Count > 0) {
-            string str = string.Empty;            
-            foreach (string posX in posX2VineHiddenItem.Keys)
-            {
-                if (str == string.Empty)
-                {
-                    str = posX + "," + posX2VineHiddenItem[posX];
-                } else
-                {
-                    str = str + "|" + posX + "," + posX2VineHiddenItem[posX];
-                }                
-            }           
-            PlayerPrefs.SetString(VINE_ITEM_LIST_KEYWORD, str);
-        }
+        PlayerPrefs.SetString(VINE_ITEM_LIST_KEYWORD, getVineHiddenItemSetting());
 
         string itemTypes = string.Empty;
         foreach (string itemType in itemTypesCollectList) {

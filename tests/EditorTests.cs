@@ -104,25 +104,38 @@ public class EditorTests : Play
         Mouse(6, 2, 0);
         Panel("stormButton");
         Mouse(15, 0, 0);
+        Panel("stormButton");
+        Mouse(18, 0, 0);
         Panel("eclipseButton");
-        Mouse(25, 0);
+        Mouse(25, 0, 0);
+        Panel("eclipseButton");
+        Mouse(27, 0);
         Mouse(9, 0.5f, 1);      // 正在放置的日食被丢下，藤蔓还在
         Host.Step();
         Assert.Equal("9.00", EditorController.instance.getObstacleSetting("VINE"));
-        Mouse(9, 0.5f, 1);
-        Mouse(15, 3, 1);
         Mouse(22, -2, 1);
         Host.Step();
-        Assert.Single(All<EditorPlaceObject>());
-        Assert.DoesNotContain("开始刮风", Screen());
+        Assert.Equal("", EditorController.instance.getObstacleSetting("WATER"));
+        Panel("saveButton");
+
+        // 存过的关卡：拿掉藤蔓（连同藏着的小刀）、酒和两个刮风中的一个，再存
+        Start("Editor");
+        Assert.Equal(3, All<EditorPlaceObject>().Length);     // 火焰一个位置一个
+        Assert.Single(All<EditorPlaceItem>());
+        Assert.Equal(3, All<EditorPlaceEvent>().Length);
+        Mouse(9, 0.5f, 1);
+        Mouse(6, 0.7f, 1);
+        Mouse(15, 3, 1);
+        Host.Step();
         Panel("saveButton");
 
         Start("Editor");
         Assert.Equal(2, All<EditorPlaceObject>().Length);
-        Assert.Single(All<EditorPlaceItem>());
-        Assert.Empty(All<EditorPlaceEvent>());
+        Assert.Empty(All<EditorPlaceItem>());
+        Assert.Equal(2, All<EditorPlaceEvent>().Length);
+        Assert.Equal("", PlayerPrefs.GetString("VINE_ITEM_LIST"));
         Panel("generateButton");
-        Assert.Equal(new[] { "BGForeCount:1", "FLAMES:4.00|5.50", "WINE:6.00,0.70", "ITEM_LIST:WINE", "ITEM_COLLECT_LIST:WINE" },
+        Assert.Equal(new[] { "BGForeCount:1", "FLAMES:4.00|5.50", "EVENT_STORM:18.00", "EVENT_ECLIPSE:25.00" },
             Find<GenerateStage>().stage01.settings);
     }
 
