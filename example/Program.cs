@@ -37,9 +37,11 @@ public static class Scenes
         return c;
     }
 
-    static void Button(GameObject parent, string name, UnityEngine.Events.UnityAction call)
+    static Button Button(GameObject parent, string name, UnityEngine.Events.UnityAction call)
     {
-        Obj(name, parent).AddComponent<Button>().onClick.AddListener(call);
+        Button button = Obj(name, parent).AddComponent<Button>();
+        button.onClick.AddListener(call);
+        return button;
     }
 
     // 常驻：存档、多语言、音乐、游戏起点
@@ -70,7 +72,14 @@ public static class Scenes
         LoadoutView view = Obj("LoadoutView", canvas).AddComponent<LoadoutView>();
         LoadoutBG bg = Obj("LoadoutBG", canvas).AddComponent<LoadoutBG>();
         bg.titleData = Resources.Load<TitleData>("Data/TitleData");
-        Obj("Prologue", canvas).AddComponent<Prologue>();
+        // 开场：序章（繁体中文由 Prologue.Show 换上）；关闭按钮记下开场并收起
+        GameObject opening = Obj("Opening", canvas);
+        Prologue prologue = Obj("Prologue", opening).AddComponent<Prologue>();
+        prologue.prologue = Obj("prologue", prologue.gameObject).AddComponent<Text>();
+        prologue.prologue.text = "它,是离家出走的大灰狼阿烈先生\n它,是鸡吉村里最闪亮的活宝小鸡小吉\n\n一场毫无征兆的瘟疫带走了鸡吉村所有的鸡" +
+                                 "\n小吉成了唯一的幸存者\n\n命运的齿轮悄然转动\n带来了二人不期而遇的邂逅\n\n唯有通力合作\n才能逃离噩梦般的鸡吉村";
+        Button(opening, "closeOpeningButton", view.CloseOpeningScene).onClick.AddListener(() => opening.SetActive(false));
+        opening.AddComponent<Opening>().prologue = prologue;
         Obj("TestData").AddComponent<TestData>();
         // 主界面的按钮，如场景里接好的那样（商店、货币、称号、成就在这部分里没有界面，无广告要付费：不接）
         Button(view.gameObject, "startButton", view.StartGame);
@@ -212,6 +221,18 @@ public static class Scenes
         Button(panel, "generateButton", generate.gennerateStage01);
         Obj("ShowPanelButton", canvas).AddComponent<Button>().gameObject.AddComponent<ShowOrHidePanel>().myPanel = panel;
         Obj("FrontPanel", canvas).AddComponent<ComeToFront>();
+    }
+}
+
+/// <summary>宿主这边的开场：里外界面载入时，还没记下开场就显示序章（Prologue.Show），记下了就收起</summary>
+public class Opening : MonoBehaviour
+{
+    public Prologue prologue;
+
+    void Start()
+    {
+        gameObject.SetActive(!PlayerData.instance.IsGuideComplete(Config.GuideType.OPENING));
+        if (gameObject.activeSelf) prologue.Show();
     }
 }
 

@@ -42,6 +42,22 @@ public class LoadoutTests : Play
     }
 
     [Fact]
+    public void TheOpeningShowsThePrologueUntilItsCloseButtonRecordsIt()
+    {
+        Start();
+        Assert.Contains("prologue: 它,是离家出走的大灰狼阿烈先生", Screen());
+        Data.language = LocalizationManager.LANG.CHINESE_TRADITIONAL;
+        Data.Save();
+        Start();
+        Assert.Contains("prologue: 它,是離家出走的大灰狼阿烈先生", Screen());
+        Press("closeOpeningButton");
+        Assert.True(Data.IsGuideComplete(Config.GuideType.OPENING));
+        Assert.DoesNotContain("Opening", Screen());
+        Start();
+        Assert.DoesNotContain("Opening", Screen());
+    }
+
+    [Fact]
     public void GuidesShowOneAtAnOpeningAndAreCompletedWhenShown()
     {
         Start();
@@ -54,7 +70,7 @@ public class LoadoutTests : Play
         Start();
         Assert.False(Data.IsGuideComplete(Config.GuideType.ACHIEVEMENT));
 
-        Click("LoadoutView.CloseOpeningScene");
+        Press("closeOpeningButton");
         Data.equipment.Add(50011);
         Data.Save();
         Start();
