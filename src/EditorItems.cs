@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class EditorItems : MonoBehaviour {
 
@@ -126,7 +127,7 @@ public class EditorItems : MonoBehaviour {
     }
 
     public string getVineItemType(float posX) {
-        string key = posX.ToString("f2");
+        string key = posX.ToString("f2", CultureInfo.InvariantCulture);
         if (!posX2VineHiddenItem.ContainsKey(key)) {
             return string.Empty;
         }
@@ -144,7 +145,7 @@ public class EditorItems : MonoBehaviour {
             string[] itemSettings = vineItemSetting.Split('|');
             foreach (string s in itemSettings) {                
                 string[] s2 = s.Split(',');
-                float x = float.Parse(s2[0]);
+                float x = float.Parse(s2[0], CultureInfo.InvariantCulture);
                 string itemType = s2[1];
                 registerVineHiddenItemPosition(x, itemType);
             }
@@ -162,8 +163,8 @@ public class EditorItems : MonoBehaviour {
             string[] itemsPositions = itemsSetting.Split('|');
             foreach (string itemPosition in itemsPositions) {
                 string[] itemPostionStr = itemPosition.Split(',');
-                float posX = float.Parse(itemPostionStr[0]);
-                float posY = float.Parse(itemPostionStr[1]);
+                float posX = float.Parse(itemPostionStr[0], CultureInfo.InvariantCulture);
+                float posY = float.Parse(itemPostionStr[1], CultureInfo.InvariantCulture);
                 if (posX <= 0) {
                     continue;
                 }
@@ -179,23 +180,24 @@ public class EditorItems : MonoBehaviour {
         }
     }
 
-    public void registerVineHiddenItemPosition(float posX, string itemType) {
+    public bool registerVineHiddenItemPosition(float posX, string itemType) {
         if (!ItemTypes.Contains(itemType)) {
-            return;
+            return false;
         }
 
         if (!itemTypesCollectList.Contains(itemType)) {
             if (itemTypesCollectList.Count >= 3) {
-                return;
+                return false;
             }
         }
 
-        posX2VineHiddenItem[posX.ToString("f2")] = itemType;
+        posX2VineHiddenItem[posX.ToString("f2", CultureInfo.InvariantCulture)] = itemType;
         if (!itemTypesCollectList.Contains(itemType)) {
             itemTypesCollectList.Add(itemType);
         }
 
         posX2ItemType[posX] = itemType;
+        return true;
     }
 
     public void unregisterVineHiddenItemPosition(float posX, string itemType) {
@@ -205,12 +207,12 @@ public class EditorItems : MonoBehaviour {
         if (!itemTypesCollectList.Contains(itemType)) {
             return;
         }
-        string key = posX.ToString("f2");
+        string key = posX.ToString("f2", CultureInfo.InvariantCulture);
         if (!posX2VineHiddenItem.ContainsKey(key)) {
             return;
         }
         posX2VineHiddenItem.Remove(key);
-        if (!itemType2setting.ContainsKey(itemType)) {
+        if (!itemType2setting.ContainsKey(itemType) && !posX2VineHiddenItem.ContainsValue(itemType)) {
             itemTypesCollectList.Remove(itemType);
         }
 
@@ -219,26 +221,27 @@ public class EditorItems : MonoBehaviour {
         }
     }
 
-    public void registerItemPosition(string itemType, float posX, float posY) {
+    public bool registerItemPosition(string itemType, float posX, float posY) {
         if (!ItemTypes.Contains(itemType)) {
-            return;
+            return false;
         }
         if (!itemTypesCollectList.Contains(itemType)) {            
             if (itemTypesCollectList.Count >= 3) {                
-                return;
+                return false;
             }
             itemTypesCollectList.Add(itemType);
         }
 
         if (!itemType2setting.ContainsKey(itemType)) {
-            itemType2setting[itemType] = posX.ToString("f2") + "," + posY.ToString("f2");
+            itemType2setting[itemType] = posX.ToString("f2", CultureInfo.InvariantCulture) + "," + posY.ToString("f2", CultureInfo.InvariantCulture);
         } else if(itemType2setting[itemType] == string.Empty) {
-            itemType2setting[itemType] = posX.ToString("f2") + "," + posY.ToString("f2");
+            itemType2setting[itemType] = posX.ToString("f2", CultureInfo.InvariantCulture) + "," + posY.ToString("f2", CultureInfo.InvariantCulture);
         } else {
-            itemType2setting[itemType] += "|" + posX.ToString("f2") + "," + posY.ToString("f2");
+            itemType2setting[itemType] += "|" + posX.ToString("f2", CultureInfo.InvariantCulture) + "," + posY.ToString("f2", CultureInfo.InvariantCulture);
         }
 
         posX2ItemType[posX] = itemType;        
+        return true;
     }
 
     public void unregisterItemPosition(string itemType, float posX, float posY) {
@@ -255,7 +258,7 @@ public class EditorItems : MonoBehaviour {
         string[] itemsPostions = itemType2setting[itemType].Split('|');
         foreach (string itemPosition in itemsPostions) {
             string[] split = itemPosition.Split(',');
-            if (split[0] == posX.ToString("f2") && split[1] == posY.ToString("f2")) {
+            if (split[0] == posX.ToString("f2", CultureInfo.InvariantCulture) && split[1] == posY.ToString("f2", CultureInfo.InvariantCulture)) {
                 continue;
             }
             if (setting == string.Empty) {

@@ -59,7 +59,7 @@ public class EditorPlaceItem : MonoBehaviour {
         {
             transform.position = new Vector2(mousePosX, bottomY);
         } 
-        else if (mousePosY > bottomY + (middleY - bottomY) / 2f && mousePosY <= topY)
+        else if (mousePosY > bottomY + (middleY - bottomY) / 2f && mousePosY <= middleY + (topY - middleY) / 2f)
         {
             transform.position = new Vector2(mousePosX, middleY);
         } 
@@ -115,12 +115,12 @@ public class EditorPlaceItem : MonoBehaviour {
             }            
         }
 
-        if (Input.GetMouseButtonDown(0) )
+        // 收集的道具种类已满三种时登记不上，道具不放下
+        if (Input.GetMouseButtonDown(0) && EditorItems.instance.registerItemPosition(itemType,
+                    transform.position.x,
+                    transform.position.y))
         {
             fix();            
-            EditorItems.instance.registerItemPosition(itemType,
-                    transform.position.x,
-                    transform.position.y);
         }
     }
 }

@@ -132,6 +132,12 @@ public class EditorPlaceObject : MonoBehaviour {
 
         if (Input.GetMouseButtonDown(0))
         {
+            // 藤蔓藏的道具登记不上（收集的道具种类已满三种）时，藤蔓不放下
+            if (obstacleType == EditorController.instance.ObstacleTypeVine
+                && !EditorItems.instance.registerVineHiddenItemPosition(mousePosX, hiddenItem))
+            {
+                return;
+            }
             fix();
           
             if (obstacleType == EditorController.instance.ObstacleTypeFlames)
@@ -155,8 +161,6 @@ public class EditorPlaceObject : MonoBehaviour {
             {
                 EditorController.instance.registerObstaclePosition(obstacleType,
                         mousePosX);               
-                EditorItems.instance.registerVineHiddenItemPosition(mousePosX,
-                        hiddenItem);               
             }
             else
             {

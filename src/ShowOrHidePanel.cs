@@ -36,7 +36,7 @@ public class ShowOrHidePanel : MonoBehaviour
     private IEnumerator delayDisplayPanel()
     {
         yield return new WaitForSeconds(Time.deltaTime * 8);
-        isShow = !isShow;
+        isShow = false;
         myPanel.SetActive(isShow);
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -64,6 +65,21 @@ public class EditorTests : Play
         EditorItems.instance.unregisterItemPosition("WINE", 4, -1.6f);
         Assert.Equal("", EditorItems.instance.getItemSetting("WINE"));
         Assert.Equal(2, EditorItems.instance.getItemTypesCollectList().Count);
+
+        // 两根藤蔓藏着人参，拿掉一根，人参还在收集之列；收满三种时第四种道具和藏着它的藤蔓都放不下
+        EditorItems.instance.registerVineHiddenItemPosition(20, "GINSENG");
+        EditorItems.instance.registerVineHiddenItemPosition(22, "GINSENG");
+        EditorItems.instance.unregisterVineHiddenItemPosition(20, "GINSENG");
+        Assert.Contains("GINSENG", EditorItems.instance.getItemTypesCollectList());
+        Click("EditorItems.AddItemVine");
+        Mouse(10, 0, 0);
+        Assert.False(All<EditorPlaceItem>().Last().isFixed());
+        Assert.Equal("", EditorItems.instance.getItemSetting("WINE"));
+        Mouse(10, 0, 1);
+        Click("EditorController.AddObstacleVine", "DIRT");
+        Mouse(14, 0, 0);
+        Assert.False(All<EditorPlaceObject>().Single().isFixed());
+        Assert.Equal("", EditorController.instance.getObstacleSetting("VINE"));
     }
 
     [Fact]
@@ -137,6 +153,22 @@ public class EditorTests : Play
         Panel("generateButton");
         Assert.Equal(new[] { "BGForeCount:1", "FLAMES:4.00|5.50", "EVENT_STORM:18.00", "EVENT_ECLIPSE:25.00" },
             Find<GenerateStage>().stage01.settings);
+
+        // 小数点是逗号的地方存下的道具和藤蔓道具照样读回原处
+        CultureInfo was = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Panel("wineButton");
+            Mouse(30, 2, 0);
+            Click("EditorController.AddObstacleVine", "KNIFE");
+            Mouse(33, 0, 0);
+            Panel("saveButton");
+            Start("Editor");
+            Assert.Equal("30.00,0.70", EditorItems.instance.getItemSetting("WINE"));
+            Assert.Equal("KNIFE", EditorItems.instance.getVineItemType(33));
+        }
+        finally { CultureInfo.CurrentCulture = was; }
     }
 
     [Fact]
@@ -150,6 +182,10 @@ public class EditorTests : Play
         Assert.False(panel.myPanel.activeSelf);
         Press("ShowPanelButton");
         Assert.True(panel.myPanel.activeSelf);
+        Mouse(0, 0, 0);
+        Mouse(0, 0, 0);     // 面板显示时点两下：稍后收起，不会又显示出来
+        Host.Step(20);
+        Assert.False(panel.myPanel.activeSelf);
 
         Host.Step(5);
         Input.PressKey(KeyCode.K);
