@@ -19,7 +19,7 @@ public class LoadoutBG : MonoBehaviour
 
         int highestScore = PlayerData.instance.highestScore;
         int index = 0;
-        for (int i = 0; i < titleData.minScore4group.Count - 1; i++)
+        for (int i = 0; i < titleData.minScore4group.Count; i++)
         {
             if (titleData.minScore4group[i] > highestScore)
                 break;
@@ -31,7 +31,7 @@ public class LoadoutBG : MonoBehaviour
 
         // -------------------------- 称号icon stay in memory ------------------------------
         Object[] icon;
-        icon = Resources.LoadAll("UI/Icon/Title");
+        icon = Resources.LoadAll("UI/Icon/Title", typeof(Sprite));
 
         foreach (Object o in icon)
         {

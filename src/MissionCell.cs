@@ -28,8 +28,8 @@ public class MissionCell : MonoBehaviour
 
         missionDesc.text = m.GetMissionDesc();
         missionProcessText.text = m.GetMissionProcessDesc();
-        missionProcessSlider.value = m.GetProcess();
         missionProcessSlider.maxValue = (int)m.max;
+        missionProcessSlider.value = m.GetProcess();
 
         int missionid = m.GetMissionid();
         int[] prizes = Config.instance.missionid2prizes[missionid];

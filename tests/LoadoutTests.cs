@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -21,6 +22,25 @@ public class LoadoutTests : Play
         Assert.Contains("LoadoutBG/levelText: 1", screen);
         Assert.True(Find<MusicPlayer>().GetComponent<AudioSource>().isPlaying);
         NoErrors();
+
+        // 称号图标：最高分到了最后一组就是最后一个称号；和图标同名的非图片不当图标用
+        string titles = Path.Combine(Resources.root, "UI/Icon/Title");
+        Directory.CreateDirectory(titles);
+        File.WriteAllText(Path.Combine(titles, "tb_chenghao_1.png.txt"), "");
+        File.WriteAllText(Path.Combine(titles, "tb_chenghao_9.png.json"), "{\"asset\": \"Sprite\", \"data\": {}}");
+        try
+        {
+            Data.highestScore = 0;
+            Data.Save();
+            Start();
+            NoErrors();
+            Assert.Null(Find<LoadoutBG>().titleImage.sprite);
+            Data.highestScore = 500000;
+            Data.Save();
+            Start();
+            Assert.Equal("tb_chenghao_9.png", Find<LoadoutBG>().titleImage.sprite.name);
+        }
+        finally { Directory.Delete(titles, true); }
     }
 
     [Fact]
@@ -152,8 +172,10 @@ public class LoadoutTests : Play
         Mission first = Data.missions[0];
 
         Data.coins = 1500;
+        Data.missions[0].progress = 40;
         Click("GradeView.Open");
         Assert.StartsWith("上方", Object.FindObjectsOfType<MissionCell>()[0].missionDesc.text);
+        Assert.Equal(40, Object.FindObjectsOfType<MissionCell>()[0].missionProcessSlider.value);
         Press("missionCellPrefab(Clone)[1]/buttonCoinFinished");
         Assert.Equal(500, Data.coins);
         Assert.Equal(1, Data.money);

@@ -40,9 +40,12 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
+    /// <summary>值落在 0 与 maxValue 之间（设值时夹住）</summary>
     public class Slider : Selectable
     {
-        public float value, maxValue = 1;
+        float m_value;
+        public float maxValue = 1;
+        public float value { get { return m_value; } set { m_value = Math.Clamp(value, 0, maxValue); } }
     }
 
     public class VerticalLayoutGroup : MonoBehaviour { public float spacing; }
