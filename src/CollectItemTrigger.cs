@@ -28,7 +28,7 @@ public class CollectItemTrigger : MonoBehaviour
                 }
                 isCollect = true;
                 ItemController.instance.collectItem(ItemType, this.originalPosX);
-                transform.position = new Vector2(transform.position.y, 20);
+                transform.position = new Vector2(transform.position.x, 20);
                 break;
             default:
                 break;

@@ -681,14 +681,14 @@ public class Runner : MonoBehaviour {
             return;
         }
         Stuck();
-        m_isStuckXiaoji = true;
+        m_isStuckXiaoji = isStuck;
     }
     public void StuckAlie() {
         if (m_isStuckAlie) {
             return;
         }
         Stuck();
-        m_isStuckAlie = true;
+        m_isStuckAlie = isStuck;
     }
 
     private void Stuck() {
