@@ -75,7 +75,7 @@ public class ShopChestView : MonoBehaviour
 	//从StoreView那边打开的相关数据
 	GameObject m_shopViewObj =null;
 	void Update(){
-		if(chestListPanel.activeSelf && m_playerCoinSnapshot!=0 && m_playerCoinSnapshot != PlayerData.instance.coins){
+		if(chestListPanel.activeSelf && m_playerCoinSnapshot != PlayerData.instance.coins){
 			RefreshAllBuyChestButton();
 		}
 		if(limitationPanel.activeSelf){
@@ -174,13 +174,13 @@ public class ShopChestView : MonoBehaviour
 
 		int coin = PlayerData.instance.coins;
 		//首先是价格导致的按钮不可点击
-		if(Config.instance.bronzeChestPrice > coin){
+		if(Config.instance.bronzeChestPrice > coin && !m_isBronzeChestFree){
 			bronzeButton.interactable = false;
 		}
 		if(Config.instance.bronzeChest10Price >coin){
 			bronze10Button.interactable = false;
 		}
-		if(Config.instance.silverChestPrice > coin){
+		if(Config.instance.silverChestPrice > coin && !m_isSilverChestFree){
 			silverButton.interactable = false;
 		}
 		if(Config.instance.silverChest10Price > coin){
@@ -396,6 +396,7 @@ public class ShopChestView : MonoBehaviour
 		chestLight2.SetTrigger("Empty");
 		openningChestButton.onClick.RemoveAllListeners();
 		openningChestButton.onClick.AddListener(()=>{
+			openningChestButton.onClick.RemoveAllListeners();  //只开一次，开箱动画期间再点不会再买
 			BuyChest(cType,price,times);
 		});
 
@@ -852,7 +853,7 @@ public class ShopChestView : MonoBehaviour
 			foreach (int equipmentID in Config.instance.chest4equipment[ctype].Keys) {
 				threshold4chest = UnityEngine.Random.Range (0, 1000);
 				int threshold = Config.instance.chest4equipment[ctype][equipmentID];
-				if (threshold4chest <= threshold) {  //判定成功获得
+				if (threshold4chest < threshold) {  //判定成功获得
 					keyID = equipmentID;
 					count = 1;
 					trophyKeyList.Add(equipmentID);
@@ -866,7 +867,7 @@ public class ShopChestView : MonoBehaviour
 			foreach (int treasureID in Config.instance.chest4treasure[ctype].Keys) {
 				threshold4chest = UnityEngine.Random.Range (0, 1000);
 				int threshold = Config.instance.chest4treasure[ctype][treasureID];
-				if (threshold4chest <= threshold) {  //判定成功获得
+				if (threshold4chest < threshold) {  //判定成功获得
 					keyID = treasureID;
 					count = 1;
 					trophyKeyList.Add(treasureID);
@@ -880,7 +881,7 @@ public class ShopChestView : MonoBehaviour
 			foreach (Biscuit.BiscuitType biscuitID in Config.instance.chest4biscuit[ctype].Keys) {
 				threshold4chest = UnityEngine.Random.Range (0, 1000);
 				int threshold = Config.instance.chest4biscuit[ctype][biscuitID];
-				if (threshold4chest <= threshold) { //判定成功获得
+				if (threshold4chest < threshold) { //判定成功获得
 					keyID = (int)biscuitID;
 					count = 1;
 					trophyKeyList.Add((int)biscuitID);
@@ -894,7 +895,7 @@ public class ShopChestView : MonoBehaviour
 			foreach (int crystalID in Config.instance.chest4crystal[ctype].Keys) {
 				threshold4chest = UnityEngine.Random.Range (0, 1000);
 				int threshold = Config.instance.chest4crystal[ctype][crystalID];
-				if (threshold4chest <= threshold) { //判定成功获得
+				if (threshold4chest < threshold) { //判定成功获得
 					keyID = crystalID;
 					count = 1;
 					trophyKeyList.Add(crystalID);

@@ -38,9 +38,11 @@ public class ShopBagTests : Play
         OpenShop();
         Press("bronzeButton");
         Press("openningChestButton");
+        Press("openningChestButton");   // 开箱动画期间再点一下：不再买
         Host.Step(70);
         Assert.Equal(1, Cells());
         Assert.Equal(0, Data.buyChestCountToday);
+        Assert.Equal(0, Data.coins);
         Until(() => !Host.waitingForNetwork);
 
         OpenShop();
