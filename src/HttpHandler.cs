@@ -181,11 +181,11 @@ public class HttpHandler
         }
 
         int splitFlag = m_Response.IndexOf(':');
-        string code = m_Response.Substring(0, splitFlag);
+        string code = splitFlag < 0 ? m_Response : m_Response.Substring(0, splitFlag);  //没有冒号就读不出返回码，算作出错
         string content = m_Response.Substring(splitFlag + 1);
 
-        int nCode = int.Parse(code);
-        if(nCode < 200 || nCode >= 300)
+        int nCode;
+        if(!int.TryParse(code, out nCode) || nCode < 200 || nCode >= 300)
         {
             Debug.LogError(content);
             m_IsError = true;
