@@ -157,11 +157,6 @@ public class EditorPlaceObject : MonoBehaviour {
                         mousePosX + i * waterWidth);
                 }
             }
-            else if (obstacleType == EditorController.instance.ObstacleTypeVine)
-            {
-                EditorController.instance.registerObstaclePosition(obstacleType,
-                        mousePosX);               
-            }
             else
             {
                 EditorController.instance.registerObstaclePosition(obstacleType,
