@@ -9,7 +9,6 @@ public class HostageSpawn : MonoBehaviour
             if(collision.gameObject.CompareTag("Avatar"))
             {
                 GameObject go = collision.gameObject;
-                string name = go.name;
                 Vector3 pos = go.transform.position;
                 MapKeeper.instance.SummonHostage(pos);
                 Destroy(collision.gameObject);

@@ -37,8 +37,7 @@ public class LoadoutBG : MonoBehaviour
         {
             if (o.name == iconName)
             {
-                Sprite s = (Sprite)o;
-                titleImage.sprite = s;
+                titleImage.sprite = (Sprite)o;
                 break;
             }
         }

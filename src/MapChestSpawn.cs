@@ -9,7 +9,6 @@ public class MapChestSpawn : MonoBehaviour
             if(collision.gameObject.CompareTag("Avatar"))
             {
                 GameObject go = collision.gameObject;
-                string name = go.name;
                 Vector3 pos = go.transform.position;
                 MapKeeper.instance.SummonChest(pos);
                 Destroy(collision.gameObject);

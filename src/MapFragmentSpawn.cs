@@ -3,21 +3,13 @@ using UnityEngine;
 
 public class MapFragmentSpawn : MonoBehaviour
 {
-	public MapFragmentSpawn()
-	{
-	}
-
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		bool flag = collision.gameObject.layer == LayerMask.NameToLayer("Fragment");
-		if (flag)
+		if (collision.gameObject.layer == LayerMask.NameToLayer("Fragment"))
 		{
-			bool flag2 = collision.gameObject.CompareTag("Avatar");
-			if (flag2)
+			if (collision.gameObject.CompareTag("Avatar"))
 			{
-				GameObject gameObject = collision.gameObject;
-				string name = gameObject.name;
-				Vector3 position = gameObject.transform.position;
+				Vector3 position = collision.gameObject.transform.position;
 				MapKeeper.instance.SummonFragment(position);
 				UnityEngine.Object.Destroy(collision.gameObject);
 			}

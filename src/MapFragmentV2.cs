@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class MapFragmentV2 : MonoBehaviour
 {
-	public MapFragmentV2()
-	{
-	}
-
 	public int process
 	{
 		get
@@ -32,8 +28,7 @@ public class MapFragmentV2 : MonoBehaviour
 
 	public void Init()
 	{
-		bool flag = this.m_Index >= this.sprites.Count;
-		if (flag)
+		if (this.m_Index >= this.sprites.Count)
 		{
 			this.m_Index = 0;
 		}
@@ -43,11 +38,9 @@ public class MapFragmentV2 : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		bool isTrigger = this.m_IsTrigger;
-		if (!isTrigger)
+		if (!this.m_IsTrigger)
 		{
-			bool flag = collision.gameObject.layer == LayerMask.NameToLayer("Character");
-			if (flag)
+			if (collision.gameObject.layer == LayerMask.NameToLayer("Character"))
 			{
 				this.m_IsTrigger = true;
 				this.AddCollection();

@@ -8,7 +8,6 @@ public class RecordManager : MonoBehaviour
     public static RecordManager instance;
     public Dictionary<SaveType, string> SaveType2Filename;
     private Dictionary<SaveType, Type> SaveType2Type;
-    public RecordManager() { }
 
     void Awake()
     {
@@ -57,8 +56,7 @@ public class RecordManager : MonoBehaviour
             string json = File.ReadAllText(Application.persistentDataPath + filename);
             try
             {
-                System.Object data = JsonUtility.FromJson(json, this.SaveType2Type[saveType]);
-                return data;
+                return JsonUtility.FromJson(json, this.SaveType2Type[saveType]);
             }
             catch (ArgumentException)
             {
