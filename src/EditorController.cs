@@ -169,7 +169,7 @@ public class EditorController : MonoBehaviour {
     EditorPlaceObject placeObstacle(string obstacleType, float posX) {
         GameObject prefab = obstacleType2Gameobject[obstacleType];
         float posY = prefab.GetComponent<EditorPlaceObject>().fixedPositionY;
-        GameObject obstacle = (GameObject)Instantiate(prefab, new Vector2(posX, posY), Quaternion.identity);
+        GameObject obstacle = Instantiate(prefab, new Vector2(posX, posY), Quaternion.identity);
         obstacle.GetComponent<EditorPlaceObject>().SetObstacleType(obstacleType);
         return obstacle.GetComponent<EditorPlaceObject>();
     }

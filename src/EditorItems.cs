@@ -168,11 +168,10 @@ public class EditorItems : MonoBehaviour {
                 if (posX <= 0) {
                     continue;
                 }
-                GameObject ItemPrefab = null;
-                ItemPrefab = (GameObject)Instantiate(itemType2Gameobject[itemType], new Vector2(posX, posY), Quaternion.identity);                
-                if (ItemPrefab && null != ItemPrefab.GetComponent<EditorPlaceItem>()) {                    
-                    ItemPrefab.GetComponent<EditorPlaceItem>().fix();
-                    ItemPrefab.GetComponent<EditorPlaceItem>().SetItemType(itemType);
+                GameObject itemGameObject = Instantiate(itemType2Gameobject[itemType], new Vector2(posX, posY), Quaternion.identity);                
+                if (itemGameObject && null != itemGameObject.GetComponent<EditorPlaceItem>()) {                    
+                    itemGameObject.GetComponent<EditorPlaceItem>().fix();
+                    itemGameObject.GetComponent<EditorPlaceItem>().SetItemType(itemType);
                 }
 
                 registerItemPosition(itemType, posX, posY);
@@ -314,21 +313,21 @@ public class EditorItems : MonoBehaviour {
     public void AddItemVine()
     {
         Vector2 initPos = new Vector2(cameraSlider.value / 10f, 0);
-        GameObject itemGameObject = (GameObject) Instantiate(ItemWinePrefab, initPos, Quaternion.identity);        
+        GameObject itemGameObject = Instantiate(ItemWinePrefab, initPos, Quaternion.identity);        
         itemGameObject.GetComponent<EditorPlaceItem>().SetItemType(ItemTypeWine);
     }
 
     public void AddItemKnife()
     {
         Vector2 initPos = new Vector2(cameraSlider.value / 10f, 0);
-        GameObject itemGameObject = (GameObject)Instantiate(ItemKnifePrefab, initPos, Quaternion.identity);
+        GameObject itemGameObject = Instantiate(ItemKnifePrefab, initPos, Quaternion.identity);
         itemGameObject.GetComponent<EditorPlaceItem>().SetItemType(ItemTypeKnife);
     }
 
     public void AddItemPepper()
     {
         Vector2 initPos = new Vector2(cameraSlider.value / 10f, 0);
-        GameObject itemGameObject = (GameObject)Instantiate(ItemPepperPrefab, initPos, Quaternion.identity);
+        GameObject itemGameObject = Instantiate(ItemPepperPrefab, initPos, Quaternion.identity);
         itemGameObject.GetComponent<EditorPlaceItem>().SetItemType(ItemTypePepper);
     }
 }

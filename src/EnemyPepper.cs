@@ -49,7 +49,7 @@ public class EnemyPepper : MonoBehaviour
             bool _hitFront = Physics2D.OverlapCircle(frontCheck.position, groundRadius, whatIsGround);
             if (_hitFront)
             {
-                Animator explode = Instantiate(explodeAnim) as Animator;
+                Animator explode = Instantiate(explodeAnim);
                 explode.transform.position = transform.position;
                 BackStage();
             }
@@ -147,7 +147,7 @@ public class EnemyPepper : MonoBehaviour
         {
             if(m_type == EnemyType.ZOMBIE)
             {
-                Animator explode = Instantiate(explodeAnim) as Animator;
+                Animator explode = Instantiate(explodeAnim);
                 explode.transform.position = transform.position;
             }
             BackStage();

@@ -223,8 +223,8 @@ public class ShopChestView : MonoBehaviour
 		while(seconds > 0)
 		{
 			System.TimeSpan ts = new System.TimeSpan(0,0,seconds);
-			int hours = (int)ts.Hours;
-			int minutes = (int)ts.Minutes;
+			int hours = ts.Hours;
+			int minutes = ts.Minutes;
 			countDownText.text = hours.ToString("D2") + ":" + minutes.ToString("D2");
 			countDownTailText.text = "后免费";
 			yield return new WaitForSeconds(1);  //这里表示1秒
