@@ -73,11 +73,11 @@ public class AlieSpineScript : MonoBehaviour {
 			if (previousState == AlieState.Jump2) {
 				AlieSpineAnimState.SetAnimation (0, land, false);
 				TrackEntry trackEntry = AlieSpineAnimState.AddAnimation (0, run, true, 0);
-				trackEntry.timeScale = runSpeed;
+				trackEntry.TimeScale = runSpeed;
 
 			} else {
 				TrackEntry trackEntry = AlieSpineAnimState.SetAnimation (trackIndex, animationName, loop);
-				trackEntry.timeScale = runSpeed;
+				trackEntry.TimeScale = runSpeed;
 			}
 			return;
 		} else if (newState == AlieState.Jump1) {
@@ -95,7 +95,7 @@ public class AlieSpineScript : MonoBehaviour {
 			loop = false;
 
 			TrackEntry trackEntry = AlieSpineAnimState.SetAnimation (0, hangJump, false);
-			trackEntry.timeScale = 3f;
+			trackEntry.TimeScale = 3f;
 			return;
 		} 
 		else if (newState == AlieState.Hang) {
@@ -107,7 +107,7 @@ public class AlieSpineScript : MonoBehaviour {
 			loop = false;
 
 			TrackEntry trackEntry = AlieSpineAnimState.SetAnimation (0, hangDrop, false);
-			trackEntry.timeScale = 2f;
+			trackEntry.TimeScale = 2f;
 			return;
 		}
 		else if (newState == AlieState.Die) {

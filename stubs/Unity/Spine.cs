@@ -10,7 +10,6 @@ namespace Spine
         public string Animation;
         public bool Loop;
         public float TimeScale = 1, TrackTime, AnimationEnd = 1;
-        public float timeScale { get { return TimeScale; } set { TimeScale = value; } }
     }
 
     public class AnimationState
