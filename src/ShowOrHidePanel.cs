@@ -29,11 +29,11 @@ public class ShowOrHidePanel : MonoBehaviour
             if (!isShow)
                 return;
 
-            StartCoroutine(delayDisplayPanel());
+            StartCoroutine(delayHidePanel());
         }
     }
 
-    private IEnumerator delayDisplayPanel()
+    private IEnumerator delayHidePanel()
     {
         yield return new WaitForSeconds(Time.deltaTime * 8);
         isShow = false;
