@@ -132,8 +132,8 @@ public class EditorPlaceObject : MonoBehaviour {
 
         if (Input.GetMouseButtonDown(0))
         {
-            // 藤蔓藏的道具登记不上（收集的道具种类已满三种）时，藤蔓不放下
-            if (obstacleType == EditorController.instance.ObstacleTypeVine
+            // 藤蔓藏的道具登记不上（收集的道具种类已满三种）时，藤蔓不放下；不藏道具的藤蔓照样放下
+            if (obstacleType == EditorController.instance.ObstacleTypeVine && hiddenItem != string.Empty
                 && !EditorItems.instance.registerVineHiddenItemPosition(mousePosX, hiddenItem))
             {
                 return;

@@ -80,6 +80,12 @@ public class EditorTests : Play
         Mouse(14, 0, 0);
         Assert.False(All<EditorPlaceObject>().Single().isFixed());
         Assert.Equal("", EditorController.instance.getObstacleSetting("VINE"));
+        // 不藏道具的藤蔓照样放下
+        Mouse(14, 0, 1);
+        Click("EditorController.AddObstacleVine", "");
+        Mouse(16, 0, 0);
+        Assert.True(All<EditorPlaceObject>().Last().isFixed());
+        Assert.Equal("16.00", EditorController.instance.getObstacleSetting("VINE"));
     }
 
     [Fact]
