@@ -126,8 +126,13 @@ public class EditorItems : MonoBehaviour {
         return itemType2Gameobject[itemType];
     }
 
+    // 位置存成两位小数，不随系统区域用逗号
+    static string positionText(float pos) {
+        return pos.ToString("f2", CultureInfo.InvariantCulture);
+    }
+
     public string getVineItemType(float posX) {
-        string key = posX.ToString("f2", CultureInfo.InvariantCulture);
+        string key = positionText(posX);
         if (!posX2VineHiddenItem.ContainsKey(key)) {
             return string.Empty;
         }
@@ -190,7 +195,7 @@ public class EditorItems : MonoBehaviour {
             }
         }
 
-        posX2VineHiddenItem[posX.ToString("f2", CultureInfo.InvariantCulture)] = itemType;
+        posX2VineHiddenItem[positionText(posX)] = itemType;
         if (!itemTypesCollectList.Contains(itemType)) {
             itemTypesCollectList.Add(itemType);
         }
@@ -206,7 +211,7 @@ public class EditorItems : MonoBehaviour {
         if (!itemTypesCollectList.Contains(itemType)) {
             return;
         }
-        string key = posX.ToString("f2", CultureInfo.InvariantCulture);
+        string key = positionText(posX);
         if (!posX2VineHiddenItem.ContainsKey(key)) {
             return;
         }
@@ -232,11 +237,11 @@ public class EditorItems : MonoBehaviour {
         }
 
         if (!itemType2setting.ContainsKey(itemType)) {
-            itemType2setting[itemType] = posX.ToString("f2", CultureInfo.InvariantCulture) + "," + posY.ToString("f2", CultureInfo.InvariantCulture);
+            itemType2setting[itemType] = positionText(posX) + "," + positionText(posY);
         } else if(itemType2setting[itemType] == string.Empty) {
-            itemType2setting[itemType] = posX.ToString("f2", CultureInfo.InvariantCulture) + "," + posY.ToString("f2", CultureInfo.InvariantCulture);
+            itemType2setting[itemType] = positionText(posX) + "," + positionText(posY);
         } else {
-            itemType2setting[itemType] += "|" + posX.ToString("f2", CultureInfo.InvariantCulture) + "," + posY.ToString("f2", CultureInfo.InvariantCulture);
+            itemType2setting[itemType] += "|" + positionText(posX) + "," + positionText(posY);
         }
 
         posX2ItemType[posX] = itemType;        
@@ -257,7 +262,7 @@ public class EditorItems : MonoBehaviour {
         string[] itemsPostions = itemType2setting[itemType].Split('|');
         foreach (string itemPosition in itemsPostions) {
             string[] split = itemPosition.Split(',');
-            if (split[0] == posX.ToString("f2", CultureInfo.InvariantCulture) && split[1] == posY.ToString("f2", CultureInfo.InvariantCulture)) {
+            if (split[0] == positionText(posX) && split[1] == positionText(posY)) {
                 continue;
             }
             if (setting == string.Empty) {
